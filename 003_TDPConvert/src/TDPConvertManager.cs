@@ -1,0 +1,106 @@
+#region Usings
+
+using System.IO;
+using log4net;
+using RALBEREN.CodeData.SDK;
+using RALBEREN.CodeData.Utils;
+
+#endregion
+
+namespace TDPConvert
+{
+	/// <summary>
+	/// Main class with all the important bits.
+	/// </summary>
+	internal sealed class TDPConvertManager
+	{
+		/// <summary>
+		/// Initializes a new instance of the <see cref="TDPConvertManager"/> class.
+		/// </summary>
+		public TDPConvertManager()
+		{
+			//Register Logging
+
+			if (Log.IsDebugEnabled)
+			{
+				// Verbose Ogg output is enabled only when debug logging is on.
+				OggUtils.Information += msg => Log.Debug(msg);
+				OggUtils.Verbose = true;
+			}
+			else
+			{
+				OggUtils.Information += msg => Log.Info(msg);
+			}
+		}
+
+		private static readonly ILog Log = LogManager.GetLogger(typeof (Program));
+
+
+		#region Methods
+
+		/// <summary>
+		/// Converts the input file of the specified command to its output file.
+		/// </summary>
+		/// <param name="as">The command holding the input and output files.</param>
+		public void ConvertFile(i @as)
+		{
+			// A null command is ignored rather than reported.
+			if (@as == null)
+			{
+				return;
+			}
+
+			// Extension check uses the lower-cased input path, so the comparisons below match
+			// regardless of the input's letter case.
+			var fileType = VerifyPath.Extension(@as.ci().ToLower(), new[] { j.ap(1103384207), j.ap(1103384219), j.ap(1103384212) }, j.ap(1103383925));
+			if (fileType == j.ap(1103384219))
+			{
+				XmlHelper.WriteToFile(@as.ci().ToXElement(), @as.af());
+				return;
+			}
+
+			if (fileType == j.ap(1103384207))
+			{
+				var audioFileName = Path.ChangeExtension(@as.ci(), j.ap(1103384212));
+				// Without a matching audio file beside the report, the report is copied unchanged,
+				// overwriting any existing output.
+				if (File.Exists(audioFileName))
+				{
+					var outputFileHandle = File.OpenWrite(@as.af());
+					using (outputFileHandle)
+					{
+						XSeriesAudioInjector.InjectAudioIntoJsonFullDisclosureReport(@as.ci(), audioFileName, outputFileHandle);
+						outputFileHandle.Close();
+					}
+				}
+				else
+				{
+					File.Copy(@as.ci(), @as.af(), true);
+				}
+				return;
+			}
+
+			if (fileType == j.ap(1103384212))
+			{
+				var tempFolder = Path.GetDirectoryName(Path.GetFullPath(SafeFileOperations.DefaultTempFolder));
+				var wavFileName = Path.GetFullPath(OggUtils.OggToWav(@as.ci(), tempFolder)).ToLowerInvariant();
+				var targetFileName = Path.GetFullPath(@as.af()).ToLowerInvariant();
+				// Both paths are full and lower-cased, so a WAV already written at the target is
+				// not deleted and moved onto itself.
+				if (wavFileName != targetFileName)
+				{
+					// File.Move fails when the destination exists, so any earlier output is
+					// removed first.
+					if (File.Exists(targetFileName))
+					{
+						File.Delete(targetFileName);
+					}
+
+					File.Move(wavFileName, targetFileName);
+				}
+			}
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,151 @@
+using System;
+using log4net;
+using System.Windows.Forms;
+using RALBEREN.CodeData.Resource;
+
+/// <summary>
+/// Base for retrieval sessions: relays status text, completion and progress to listeners, and
+/// reports errors to the log and a message box.
+/// </summary>
+public class ErrorNotifier
+{
+	/// <summary>
+	/// Static, so every instance shares the logger passed to the most recent constructor.
+	/// </summary>
+	protected static ILog Log;
+	protected AppSettings Settings;
+	private DisconnectHandler messageHandler;
+	private CaptureFailedHandler completedHandler;
+	private ProgressHandler2 progressHandler;
+	public ErrorNotifier(ILog log)
+	{
+		Log = log;
+		this.Settings = new AppSettings();
+	}
+	/// <summary>
+	/// Lock-free add: retries the combine until no other thread has swapped the delegate in
+	/// between, so concurrent adds are not lost.
+	/// </summary>
+	public void AddMessageListener(DisconnectHandler handler)
+	{
+		DisconnectHandler current = this.messageHandler;
+		DisconnectHandler previous;
+		do
+		{
+			previous = current;
+			DisconnectHandler value = (DisconnectHandler)System.Delegate.Combine(previous, handler);
+			current = System.Threading.Interlocked.CompareExchange<DisconnectHandler>(ref this.messageHandler, value, previous);
+		}
+		while (current != previous);
+	}
+	/// <summary>
+	/// Same compare-and-swap loop as the add; removing a handler that was never added leaves the
+	/// list unchanged.
+	/// </summary>
+	public void RemoveMessageListener(DisconnectHandler handler)
+	{
+		DisconnectHandler current = this.messageHandler;
+		DisconnectHandler previous;
+		do
+		{
+			previous = current;
+			DisconnectHandler value = (DisconnectHandler)System.Delegate.Remove(previous, handler);
+			current = System.Threading.Interlocked.CompareExchange<DisconnectHandler>(ref this.messageHandler, value, previous);
+		}
+		while (current != previous);
+	}
+	public void AddCompletedListener(CaptureFailedHandler handler)
+	{
+		CaptureFailedHandler current = this.completedHandler;
+		CaptureFailedHandler previous;
+		do
+		{
+			previous = current;
+			CaptureFailedHandler value = (CaptureFailedHandler)System.Delegate.Combine(previous, handler);
+			current = System.Threading.Interlocked.CompareExchange<CaptureFailedHandler>(ref this.completedHandler, value, previous);
+		}
+		while (current != previous);
+	}
+	public void RemoveCompletedListener(CaptureFailedHandler handler)
+	{
+		CaptureFailedHandler current = this.completedHandler;
+		CaptureFailedHandler previous;
+		do
+		{
+			previous = current;
+			CaptureFailedHandler value = (CaptureFailedHandler)System.Delegate.Remove(previous, handler);
+			current = System.Threading.Interlocked.CompareExchange<CaptureFailedHandler>(ref this.completedHandler, value, previous);
+		}
+		while (current != previous);
+	}
+	public void AddProgressListener(ProgressHandler2 handler)
+	{
+		ProgressHandler2 current = this.progressHandler;
+		ProgressHandler2 previous;
+		do
+		{
+			previous = current;
+			ProgressHandler2 value = (ProgressHandler2)System.Delegate.Combine(previous, handler);
+			current = System.Threading.Interlocked.CompareExchange<ProgressHandler2>(ref this.progressHandler, value, previous);
+		}
+		while (current != previous);
+	}
+	public void RemoveProgressListener(ProgressHandler2 handler)
+	{
+		ProgressHandler2 current = this.progressHandler;
+		ProgressHandler2 previous;
+		do
+		{
+			previous = current;
+			ProgressHandler2 value = (ProgressHandler2)System.Delegate.Remove(previous, handler);
+			current = System.Threading.Interlocked.CompareExchange<ProgressHandler2>(ref this.progressHandler, value, previous);
+		}
+		while (current != previous);
+	}
+	protected virtual void OnCompleted()
+	{
+		// Reads the field twice, so a remove on another thread between the check and the call can
+		// leave it null.
+		if (this.completedHandler != null)
+		{
+			this.completedHandler(this);
+		}
+	}
+	protected virtual void OnMessage(string message)
+	{
+		if (this.messageHandler != null)
+		{
+			this.messageHandler(message);
+		}
+	}
+	protected virtual void OnProgress(int progress)
+	{
+		if (this.progressHandler != null)
+		{
+			this.progressHandler(progress);
+		}
+	}
+	/// <summary>
+	/// Logs without an exception, then goes through ShowError with null so the error is not logged
+	/// a second time.
+	/// </summary>
+	protected void LogError(string message)
+	{
+		Log.Error(message);
+		ShowError(message, null);
+	}
+	/// <summary>
+	/// Order matters: listeners get the text and the completed signal before the modal box blocks
+	/// this thread.
+	/// </summary>
+	protected void ShowError(string message, Exception ex)
+	{
+		if (ex != null)
+		{
+			Log.Error(message, ex);
+		}
+		OnMessage(message);
+		OnCompleted();
+		MessageBox.Show(message, Application.ProductName);
+	}
+}

@@ -37,7 +37,7 @@ namespace SolveRel.MSCS.Shared.Configuration
                     {
                         // The path is built once and cached for the process; the lock keeps
                         // concurrent first calls from racing on the field.
-                        _rootFolder = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\" + SOLVERELSYSTEMS_FOLDER_NAME;
+                        _rootFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), SOLVERELSYSTEMS_FOLDER_NAME);
                     }
                 }
                 return _rootFolder;
@@ -46,12 +46,12 @@ namespace SolveRel.MSCS.Shared.Configuration
 
         private static string ConfigurationFolder
         {
-            get { return RootDirectory + "\\" + CONFIG_FOLDER_NAME; }
+            get { return Path.Combine(RootDirectory, CONFIG_FOLDER_NAME); }
         }
 
         private static string UserConfigurationFolder
         {
-            get { return ConfigurationFolder + "\\" + USER_CONFIG_FOLDER_NAME; }
+            get { return Path.Combine(ConfigurationFolder, USER_CONFIG_FOLDER_NAME); }
         }
 
         /// <summary>
@@ -1190,7 +1190,7 @@ namespace SolveRel.MSCS.Shared.Configuration
                     // SubFolder needs at least one section; an empty or all-slash path makes
                     // sections empty and this index throws.
                     fileLocation = sections[0];
-                    fileNamePath = "{0}\\" + ((sections.Length > 1) ? sections[1] : sections[0]) + ".Config.xml";
+                    fileNamePath = Path.Combine("{0}", ((sections.Length > 1) ? sections[1] : sections[0]) + ".Config.xml");
                     break;
             }
 
@@ -1198,7 +1198,7 @@ namespace SolveRel.MSCS.Shared.Configuration
             // comes from the second section.
             string fileName = String.Format(CultureInfo.InvariantCulture, fileNamePath, fileLocation, subPath);
 
-            return String.Format(CultureInfo.InvariantCulture, "{0}\\{1}", configFolderPath, fileName);
+            return Path.Combine(configFolderPath, fileName);
         }
 
         /// <summary>
@@ -1217,10 +1217,10 @@ namespace SolveRel.MSCS.Shared.Configuration
 
             if (string.IsNullOrEmpty(userID))
             {
-                return string.Format(CultureInfo.InvariantCulture, @"{0}\{1}.{2}.Config.xml", ConfigurationFolder, APPLICATION_CONFIG, subPath);
+                return Path.Combine(ConfigurationFolder, string.Format(CultureInfo.InvariantCulture, "{0}.{1}.Config.xml", APPLICATION_CONFIG, subPath));
             }
             {
-                return string.Format(CultureInfo.InvariantCulture, @"{0}\{1}.{2}.{3}.Config.xml", UserConfigurationFolder, USER_CONFIG, subPath, userID);
+                return Path.Combine(UserConfigurationFolder, string.Format(CultureInfo.InvariantCulture, "{0}.{1}.{2}.Config.xml", USER_CONFIG, subPath, userID));
             }
         }
 

@@ -797,7 +797,8 @@ namespace SolveRel.Communications.RALBERENModem
             // hr is kept in a local and held by GC.KeepAlive at the end of Main, so the delegate
             // passed to native code is not collected while the handler is registered.
             HandlerRoutine hr = new HandlerRoutine(OnConsoleClosing);
-            SetConsoleCtrlHandler(hr, true);
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                SetConsoleCtrlHandler(hr, true);
 
             // Old logs are pruned once at startup, before any new upload log can be opened.
             CleanUpLogFiles();

@@ -31,6 +31,7 @@ namespace SolveRel.Communications.RALBERENModem
             ReceivingFileData,
             FlushAndReposition,
             Finishing,
+            UploadDiagnostics,
         }// ReceiverState enumeration
 
         public enum Error

@@ -613,17 +613,14 @@ namespace SolveRel.Communications.RALBERENModem
                 SerialPort p = new SerialPort();
                 p.BaudRate = this._BaudRate;
                 p.DataBits = this._DataBits;
-                p.DiscardNull = this._Port.DiscardNull;
                 p.DtrEnable = this._Port.DtrEnable;
                 p.Encoding = this._Port.Encoding;
                 p.Handshake = this._Port.Handshake;
                 p.NewLine = this._Port.NewLine;
                 p.Parity = this.FromDriverParity(this._Parity);
-                p.ParityReplace = this._Port.ParityReplace;
                 p.PortName = this._PortName;
                 p.ReadBufferSize = this._Port.ReadBufferSize;
                 p.ReadTimeout = this._Port.ReadTimeout;
-                p.ReceivedBytesThreshold = this._Port.ReceivedBytesThreshold;
                 p.RtsEnable = this._Port.RtsEnable;
                 p.StopBits = this._StopBits;
                 p.WriteBufferSize = this._Port.WriteBufferSize;

@@ -58,6 +58,14 @@ namespace SolveRel.Tests
             return p;
         }
 
+        /// <summary>The X Series device stand-in serving <paramref name="folder"/>; gives its port.</summary>
+        public static Process XSeries(string folder, out int port, string extra = "")
+        {
+            var p = Start("python3", string.Format("\"{0}\" --folder \"{1}\" {2}", Path.Combine(Root, "stubs", "xseries.py"), folder, extra));
+            port = int.Parse(p.StandardOutput.ReadLine().Split(' ')[1]);
+            return p;
+        }
+
         public static Process ZenreZa(string args)
         {
             return Start("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ZenreZa.exe") + "\" " + args, true);

@@ -10,7 +10,8 @@ namespace BluetoothSDK {
   /// These are bit values passed unchanged to QueryCapability. Keep them as distinct single bits.
   /// </summary>
   BTCAP_MULTIPLE_CONNECTIONS = 0x00000001,
-  BTCAP_SUPPORTS_PAIRING = 0x00000002
+  BTCAP_SUPPORTS_PAIRING = 0x00000002,
+  BT_PAIR_DEVICE = BTCAP_SUPPORTS_PAIRING
  }
 
  /// <summary>
@@ -57,7 +58,27 @@ namespace BluetoothSDK {
   BTE_SECURITY_FAILED = 16,
   BTE_ALREADY_CONNECTED = 17,
   BTE_NOT_CONNECTED = 18,
-  BTE_NO_EMPTY_PORT = 19
+  BTE_NO_EMPTY_PORT = 19,
+  // The names the Retriever uses for the same results.
+  SUCCESS = BTE_OK,
+  OPERATION_FAILED = BTE_FAIL,
+  INVALID_ARGUMENT = BTE_INVALID_ARGUMENT,
+  INSUFFICIENT_MEMORY = BTE_INSUFFICIENT_MEMORY,
+  NOT_SUPPORTED = BTE_NOT_SUPPORTED,
+  TIMEOUT = BTE_TIMEOUT,
+  UNINITIALIZED = BTE_NOT_INITIALIZED,
+  INITIALIZED_ERROR = BTE_ALREADY_INITIALIZED,
+  CONFIGURATION_NOT_FOUND = BTE_CONFIG_NOT_FOUND,
+  ADAPTER_NOT_FOUND = BTE_ADAPTER_NOT_FOUND,
+  BT_UNAVAILABLE = BTE_BLUETOOTH_UNAVAILABLE,
+  NO_DEVICES_FOUND = BTE_DEVICE_NOT_FOUND,
+  ALREADY_PAIRED = BTE_ALREADY_PAIRED,
+  SERVICE_NOT_FOUND = BTE_SERVICE_NOT_FOUND,
+  CONNECTION_REJECTED = BTE_CONNECTION_REJECTED,
+  AUTHENTICATION_FAILED = BTE_SECURITY_FAILED,
+  ALREADY_CONNECTED = BTE_ALREADY_CONNECTED,
+  NOT_CONNECTED = BTE_NOT_CONNECTED,
+  ALL_SERIAL_PORTS_OPEN = BTE_NO_EMPTY_PORT
  }
 
  /// <summary>
@@ -183,6 +204,8 @@ namespace BluetoothSDK {
   /// </remarks>
   [DllImport("BluetoothManager.dll", EntryPoint="DeviceDiscovery", SetLastError=true)]
   public static extern BTRESULT DeviceDiscovery(int nTimeout);
+  [DllImport("BluetoothManager.dll", EntryPoint="DeviceDiscovery", SetLastError=true)]
+  public static extern BTRESULT Discover(int nTimeout);
 
   /// <summary>
   /// The GetFirstDevice function retrieves the first radio in the device table.

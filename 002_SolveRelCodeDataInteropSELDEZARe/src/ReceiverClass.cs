@@ -31,5 +31,9 @@ namespace SolveRel.CodeData.Interop.SELDEZAReceiver {
 
         [DispId(8)]
         public extern virtual int ReceiveFile([In] int port, [In] int baud, [In][MarshalAs(UnmanagedType.BStr)] string directory);
+        public extern virtual event _IReceiverEvents_ErrorEventHandler Error;
+        public extern virtual event _IReceiverEvents_FatalErrorEventHandler FatalError;
+        public extern virtual event _IReceiverEvents_StatusUpdateEventHandler StatusUpdate;
+        public extern virtual event _IReceiverEvents_ReceiveCompleteEventHandler ReceiveComplete;
     }
 }

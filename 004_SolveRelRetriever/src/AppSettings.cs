@@ -11,7 +11,7 @@ using SolveRel.MSCS.Shared.Configuration;
 /// Responsible for persisting settings between 
 /// runs in both the machine and the user setting stores.  
 /// </summary>
-public sealed class AppSettings
+public sealed partial class AppSettings
 {
     private readonly string _currentUsername = WindowsIdentity.GetCurrent().Name;
 
@@ -684,7 +684,7 @@ public sealed class AppSettings
     /// </summary>
     public DefibType GetDefibType()
     {
-        return GetApplicationSetting("DefibType", DefibType.LIFEPAK15, false);
+        return GetApplicationSetting("DefibType", DefibType.PCRSeries5, false);
     }
 
     /// <summary>

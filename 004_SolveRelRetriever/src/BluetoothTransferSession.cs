@@ -39,13 +39,13 @@ public sealed class BluetoothTransferSession : ErrorNotifier
 		try
 		{
 			this.canPair = (BluetoothSDK.Bluetooth.QueryCapability(BTCAPABILITY.BT_PAIR_DEVICE) == BTRESULT.SUCCESS);
-			OnMessage(string.Format(StringLookup.ta(-2115044872), this.canPair.ToString()));
+			OnMessage(string.Format(StringLookup.Get(-2115044872), this.canPair.ToString()));
 			// Discovery timeout is 15 when pairing is supported and 20 otherwise.
 			int timeout = this.canPair ? 15 : 20;
 			BluetoothDeviceForm deviceForm = new BluetoothDeviceForm();
 			deviceForm.SetDiscoveryTimeout(timeout);
 			BluetoothDeviceForm form = deviceForm;
-			ErrorNotifier.Log.Debug(StringLookup.ta(-2115044953));
+			ErrorNotifier.Log.Debug(StringLookup.Get(-2115044953));
 			// Cancelling the dialog signals completion without showing an error.
 			if (form.ShowDialog() != System.Windows.Forms.DialogResult.OK)
 			{
@@ -62,18 +62,18 @@ public sealed class BluetoothTransferSession : ErrorNotifier
 				// directly.
 				if (this.canPair)
 				{
-					ErrorNotifier.Log.Debug(StringLookup.ta(-2115045043));
-					bTRESULT = BluetoothSDK.Bluetooth.PairDevice(this.device.Address, StringLookup.ta(-2115045092));
+					ErrorNotifier.Log.Debug(StringLookup.Get(-2115045043));
+					bTRESULT = BluetoothSDK.Bluetooth.PairDevice(this.device.Address, StringLookup.Get(-2115045092));
 					OnMessage(string.Format(Resources.BluetoothPairDevice, this.device.Name, bTRESULT.ToString()));
-					ErrorNotifier.Log.Debug(string.Format(StringLookup.ta(-2115045116), bTRESULT.ToString()));
+					ErrorNotifier.Log.Debug(string.Format(StringLookup.Get(-2115045116), bTRESULT.ToString()));
 				}
 				if (bTRESULT == BTRESULT.SUCCESS)
 				{
 					// Buffer for the port name returned by CreateSerialPort.
 					StringBuilder stringBuilder = new StringBuilder(6);
-					ErrorNotifier.Log.Debug(StringLookup.ta(-2115045165));
+					ErrorNotifier.Log.Debug(StringLookup.Get(-2115045165));
 					bTRESULT = BluetoothSDK.Bluetooth.CreateSerialPort(this.device.Address, stringBuilder);
-					ErrorNotifier.Log.Debug(string.Format(StringLookup.ta(-2115045126), bTRESULT.ToString()));
+					ErrorNotifier.Log.Debug(string.Format(StringLookup.Get(-2115045126), bTRESULT.ToString()));
 					if (bTRESULT == BTRESULT.SUCCESS)
 					{
 						OnMessage(string.Format(Resources.BluetoothCreateSerialPortXYZ, this.device.Name, stringBuilder, bTRESULT.ToString()));
@@ -85,7 +85,7 @@ public sealed class BluetoothTransferSession : ErrorNotifier
 					}
 					else
 					{
-						ErrorNotifier.Log.Debug(StringLookup.ta(-2115045237));
+						ErrorNotifier.Log.Debug(StringLookup.Get(-2115045237));
 						// Undoes the pairing since no port could be made.
 						BluetoothSDK.Bluetooth.UnpairDevice(this.device.Address);
 						string message = string.Format(Resources.BluetoothPortCreationError, BluetoothResultMessages.GetResultMessage(bTRESULT));

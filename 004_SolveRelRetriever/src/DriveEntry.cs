@@ -45,7 +45,7 @@ public sealed class DriveEntry
 		{
 			return string.Empty;
 		}
-		if (this.path == StringLookup.ta(-2115044054))
+		if (this.path == StringLookup.Get(-2115044054))
 		{
 			return Resources.Floppy;
 		}

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Runtime.Serialization;
 using Newtonsoft.Json;
 
@@ -43,5 +44,14 @@ namespace RALBEREN.CodeData.TwelveLeadClient.BusinessEntities
         [DataMember]
         public bool DobIsApproximate { get; set; }
         #endregion
+
+        /// <summary>
+        /// The name to show: first, middle and last name, leaving out the empty ones. It is not
+        /// sent to the service.
+        /// </summary>
+        public string FullName
+        {
+            get { return string.Join(" ", new[] { FirstName, MiddleName, LastName }.Where(n => !string.IsNullOrWhiteSpace(n))); }
+        }
     }
 }

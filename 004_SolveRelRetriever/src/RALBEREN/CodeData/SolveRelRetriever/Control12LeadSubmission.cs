@@ -397,7 +397,7 @@ namespace RALBEREN.CodeData.SolveRelRetriever
             m_oTwelveLeadSubmissionClient.PatientFirstName = m_patientInfo.FirstName;
             m_oTwelveLeadSubmissionClient.PatientLastName = m_patientInfo.LastName;
             m_oTwelveLeadSubmissionClient.PatientMiddleName = m_patientInfo.MiddleName;
-            m_oTwelveLeadSubmissionClient.PatientID = m_patientInfo.PatientID;
+            m_oTwelveLeadSubmissionClient.PatientID = m_patientInfo.PatientId;
         }
 
         private TwelveLeadInfo CreateTwelveLeadInfo(TwelveLeadFile twelveLeadFile)
@@ -479,9 +479,9 @@ namespace RALBEREN.CodeData.SolveRelRetriever
             m_userPreference.PatientFirstName = m_patientInfo.FirstName;
             m_userPreference.PatientLastName = m_patientInfo.LastName;
             m_userPreference.PatientMiddleName = m_patientInfo.MiddleName;
-            m_userPreference.PatientId = m_patientInfo.PatientID;
+            m_userPreference.PatientId = m_patientInfo.PatientId;
             m_lblPatientName.Text = m_patientInfo.FullName;
-            m_lblPatientId.Text = m_patientInfo.PatientID;
+            m_lblPatientId.Text = m_patientInfo.PatientId;
         }
 
         private void EndSubmission()
@@ -780,7 +780,7 @@ namespace RALBEREN.CodeData.SolveRelRetriever
             patientInfo.FirstName = m_userPreference.PatientFirstName;
             patientInfo.LastName = m_userPreference.PatientLastName;
             patientInfo.MiddleName = m_userPreference.PatientMiddleName;
-            patientInfo.PatientID = m_userPreference.PatientId;
+            patientInfo.PatientId = m_userPreference.PatientId;
 
             SetPatientInfo(patientInfo);
         }

@@ -70,12 +70,14 @@ class Line:
             self.buf += os.read(self.fd, 4096)
 
     def expect(self, kinds, resend=None, every=1.0):
-        """Waits for one of kinds, sending resend again each `every` seconds; gives (type, pos)."""
-        end = time.time() + self.timeout
+        """Waits for one of kinds, sending resend again when `every` seconds pass unanswered; gives
+        (type, pos). Other headers (a late answer to an earlier resend) are passed over."""
+        end, again = time.time() + self.timeout, 0
         while time.time() < end:
-            if resend:
+            if resend and time.time() >= again:
                 self.send(resend)
-            got = self.header(every if resend else end - time.time())
+                again = time.time() + every
+            got = self.header(min(again, end) - time.time() if resend else end - time.time())
             if got and (got[0] in kinds or got[0] == ZCAN):
                 return got
         raise TimeoutError('no answer from the receiver')

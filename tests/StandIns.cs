@@ -66,6 +66,14 @@ namespace SolveRel.Tests
             return p;
         }
 
+        /// <summary>The 12-lead service stand-in keeping what it receives in <paramref name="store"/>; gives its port.</summary>
+        public static Process TwelveLeadService(string store, out int port)
+        {
+            var p = Start("python3", string.Format("\"{0}\" --store \"{1}\" --users medic:medic --lists \"Cardiology;Emergency\"", Path.Combine(Root, "stubs", "twelvelead.py"), store));
+            port = int.Parse(p.StandardOutput.ReadLine().Split(' ')[1]);
+            return p;
+        }
+
         public static Process ZenreZa(string args)
         {
             return Start("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ZenreZa.exe") + "\" " + args, true);

@@ -10,7 +10,7 @@ using Xunit;
 namespace SolveRel.Tests
 {
     /// <summary>CaseEntryForm on case files read and written through the SDK stand-in.</summary>
-    [Collection("Screens")]
+    [Collection("Machine settings")]
     public class CaseEntryTests : IDisposable
     {
         private readonly string _folder = StandIns.NewFolder();

@@ -9,6 +9,7 @@ using Xunit;
 namespace SolveRel.Tests
 {
     /// <summary>The Retriever's settings, file naming and file moves.</summary>
+    [Collection("Machine settings")]
     public class RetrieverBasicsTests
     {
         [Fact]

@@ -7,7 +7,7 @@ using Xunit;
 namespace SolveRel.Tests
 {
     /// <summary>The Retriever's screens, shown for real under Xvfb.</summary>
-    [Collection("Screens")]
+    [Collection("Machine settings")]
     public class RetrieverScreenTests
     {
         [Fact]

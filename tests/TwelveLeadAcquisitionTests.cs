@@ -13,7 +13,7 @@ using Xunit;
 namespace SolveRel.Tests
 {
     /// <summary>12-lead reports from a monitor over a serial port or a folder, and the folder they are kept in.</summary>
-    [Collection("Screens")]
+    [Collection("Machine settings")]
     public class TwelveLeadAcquisitionTests
     {
         private static readonly ILog Log = LogManager.GetLogger(typeof(TwelveLeadAcquisitionTests));

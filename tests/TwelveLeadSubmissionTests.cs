@@ -11,7 +11,7 @@ using Xunit;
 namespace SolveRel.Tests
 {
     /// <summary>007's client and the distribution list picker against the 12-lead service stand-in (HTTPS).</summary>
-    [Collection("Screens")]
+    [Collection("Machine settings")]
     public class TwelveLeadSubmissionTests : IDisposable
     {
         private readonly string _store = StandIns.NewFolder();

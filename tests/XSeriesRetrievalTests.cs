@@ -13,7 +13,7 @@ using Xunit;
 namespace SolveRel.Tests
 {
     /// <summary>The Retriever's X Series client, its case picker and the 12-lead catalog download, against the device stand-in.</summary>
-    [Collection("Screens")]
+    [Collection("Machine settings")]
     public class XSeriesRetrievalTests : IDisposable
     {
         private static readonly Guid TwelveLeadCase = new Guid("3f2504e0-4f89-11d3-9a0c-0305e82c3301");

@@ -1,0 +1,56 @@
+using System;
+using System.IO;
+using log4net;
+using log4net.Config;
+
+namespace TDPConvert
+{
+    /// <summary>TDPConvert INPUT OUTPUT: converts one file by its type.</summary>
+    internal static class Program
+    {
+        private static readonly ILog Log = LogManager.GetLogger(typeof(Program));
+
+        private static int Main(string[] args)
+        {
+            BasicConfigurator.Configure();
+            if (args.Length != 2)
+            {
+                Console.Error.WriteLine("Usage: TDPConvert.exe <input file> <output file>");
+                return 2;
+            }
+            try
+            {
+                new TDPConvertManager().ConvertFile(new i(args[0], args[1]));
+                return File.Exists(args[1]) ? 0 : 1;
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex.Message, ex);
+                return 1;
+            }
+        }
+    }
+
+    /// <summary>One conversion: its input file (ci) and its output file (af).</summary>
+    internal sealed class i
+    {
+        private readonly string input;
+        private readonly string output;
+
+        public i(string input, string output)
+        {
+            this.input = input;
+            this.output = output;
+        }
+
+        public string ci()
+        {
+            return input;
+        }
+
+        public string af()
+        {
+            return output;
+        }
+    }
+}

@@ -69,11 +69,14 @@ namespace SolveRel.Tests
             {
                 form.Show();
                 var lists = Ui.Field<ListBox>(form, "lstDistributions");
-                for (int i = 0; i < 200 && lists.Items.Count == 0; i++)
+                Assert.Equal(0, Ui.ClosingMessageBoxes(() =>
                 {
-                    Application.DoEvents();
-                    System.Threading.Thread.Sleep(20);
-                }
+                    for (int i = 0; i < 200 && lists.Items.Count == 0; i++)
+                    {
+                        Application.DoEvents();
+                        System.Threading.Thread.Sleep(20);
+                    }
+                }));
                 Assert.Equal(new[] { "Cardiology", "Emergency" }, lists.Items.Cast<string>());
                 lists.SelectedIndex = 1;
                 Ui.Click(form, "btnSelect");

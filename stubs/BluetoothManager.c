@@ -2,7 +2,7 @@
  * Built as libBluetoothManager.so (Mono finds it for "BluetoothManager.dll"). Its radio is always
  * ready; what it finds and hands out comes from the environment:
  *   BLUETOOTH_DEVICES  devices a discovery finds, "Name=AA:BB:CC:DD:EE:FF;Name2=..."
- *                      (default "RALBEREN E Series=00:12:34:56:78:9A")
+ *                      (unset or empty: it finds none)
  *   BLUETOOTH_PAIRING  "0" when the stack cannot pair (default: it can, with any passkey)
  *   BLUETOOTH_PORT     n of the port "COM<n>" that CreateSerialPort hands out (default 7) */
 #include <stdio.h>
@@ -80,7 +80,7 @@ int DeviceDiscovery(int timeout)
     BTDEVICE found[MAX_DEVICES];
     int count = 0;
     (void)timeout;
-    snprintf(list, sizeof list, "%s", setting("BLUETOOTH_DEVICES", "RALBEREN E Series=00:12:34:56:78:9A"));
+    snprintf(list, sizeof list, "%s", setting("BLUETOOTH_DEVICES", ""));
     for (char *entry = strtok(list, ";"); entry && count < MAX_DEVICES; entry = strtok(NULL, ";")) {
         char *address = strrchr(entry, '=');
         unsigned int a[6];

@@ -44,6 +44,7 @@ namespace SolveRel.Tests
             File.WriteAllText(InFolder("full" + ReportExtension), "{\"Patient\":\"P-1\"}");
             byte[] audio = { 1, 2, 3, 250 };
             File.WriteAllBytes(InFolder("full" + AudioExtension), audio);
+            File.WriteAllText(InFolder("full.json"), new string('x', 20000));
             Assert.Equal(0, Convert(InFolder("full" + ReportExtension), InFolder("full.json")));
             JObject report = JObject.Parse(File.ReadAllText(InFolder("full.json")));
             Assert.Equal("P-1", (string)report["Patient"]);
@@ -57,9 +58,10 @@ namespace SolveRel.Tests
         [Fact]
         public void OggBecomesWav()
         {
-            File.Copy(Path.Combine(StandIns.Root, "tests", "data", "tone.ogg"), InFolder("tone" + AudioExtension));
-            Assert.Equal(0, Convert(InFolder("tone" + AudioExtension), InFolder("tone.wav")));
-            byte[] wav = File.ReadAllBytes(InFolder("tone.wav"));
+            string folder = Directory.CreateDirectory(InFolder("Audio")).FullName;
+            File.Copy(Path.Combine(StandIns.Root, "tests", "data", "tone.ogg"), Path.Combine(folder, "Tone" + AudioExtension));
+            Assert.Equal(0, Convert(Path.Combine(folder, "Tone" + AudioExtension), Path.Combine(folder, "Tone.wav")));
+            byte[] wav = File.ReadAllBytes(Path.Combine(folder, "Tone.wav"));
             Assert.Equal("RIFF", System.Text.Encoding.ASCII.GetString(wav, 0, 4));
             Assert.Equal(8000, BitConverter.ToInt32(wav, 24));
             Assert.Equal(4000 * 2, BitConverter.ToInt32(wav, 40));

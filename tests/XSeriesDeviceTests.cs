@@ -56,7 +56,10 @@ namespace SolveRel.Tests
                 var file = client.GetCase("C1").Result;
                 Assert.Equal("<case id=\"C1\" />", new StreamReader(file.FileStream).ReadToEnd());
                 var audio = client.GetCaseAudio("C1").Result;
-                Assert.Equal(File.ReadAllBytes(Path.Combine(_folder, "C1.zav")), ((MemoryStream)audio.FileStream).ToArray());
+                string saved = Path.Combine(_folder, "saved.zav");
+                using (var output = File.Create(saved))
+                    audio.FileStream.CopyTo(output);
+                Assert.Equal(File.ReadAllBytes(Path.Combine(_folder, "C1.zav")), File.ReadAllBytes(saved));
             }
         }
 

@@ -1,5 +1,6 @@
 #region Usings
 
+using System;
 using System.IO;
 using log4net;
 using RALBEREN.CodeData.SDK;
@@ -66,7 +67,7 @@ namespace TDPConvert
 				// overwriting any existing output.
 				if (File.Exists(audioFileName))
 				{
-					var outputFileHandle = File.OpenWrite(@as.af());
+					var outputFileHandle = File.Create(@as.af());
 					using (outputFileHandle)
 					{
 						XSeriesAudioInjector.InjectAudioIntoJsonFullDisclosureReport(@as.ci(), audioFileName, outputFileHandle);
@@ -83,11 +84,11 @@ namespace TDPConvert
 			if (fileType == j.ap(1103384212))
 			{
 				var tempFolder = Path.GetDirectoryName(Path.GetFullPath(SafeFileOperations.DefaultTempFolder));
-				var wavFileName = Path.GetFullPath(OggUtils.OggToWav(@as.ci(), tempFolder)).ToLowerInvariant();
-				var targetFileName = Path.GetFullPath(@as.af()).ToLowerInvariant();
-				// Both paths are full and lower-cased, so a WAV already written at the target is
-				// not deleted and moved onto itself.
-				if (wavFileName != targetFileName)
+				var wavFileName = Path.GetFullPath(OggUtils.OggToWav(@as.ci(), tempFolder));
+				var targetFileName = Path.GetFullPath(@as.af());
+				// Both paths are full and compared without regard to case, so a WAV already written at
+				// the target is not deleted and moved onto itself.
+				if (!string.Equals(wavFileName, targetFileName, StringComparison.OrdinalIgnoreCase))
 				{
 					// File.Move fails when the destination exists, so any earlier output is
 					// removed first.

@@ -295,6 +295,7 @@ namespace RALBEREN.CodeData.Defibrillator.Communications.Transfer.Clients
             {
                 responseStream.CopyTo(ms);
             }
+            ms.Position = 0;
             return ms;
         }
 

@@ -6,10 +6,11 @@ It opens a pty pair, prints the port ("PORT /dev/pts/N") and, with --link, makes
 way the receiver (010 ZModemParser and RALBERENModemReceiver) expects it: hex headers ending
 CR LF XON, ZRQINIT -> ZRINIT, ZFILE with a ZCRCW subpacket "name\\0size\\0" -> ZRPOS, ZDATA with
 1024-byte ZCRCG subpackets, a ZCRCQ every tenth (answered by ZACK) and a last ZCRCE, ZEOF -> ZRINIT,
-ZFIN -> ZFIN. A ZRPOS from the receiver restarts the data at the position it asks for.
+ZFIN -> ZFIN. A ZRPOS from the receiver restarts the data at the position it asks for. A ZCAN from
+the receiver cancels the file under way ("CANCELLED name") and the files after it are not sent.
 
-usage: defib.py [--link PATH] [--timeout SECONDS] [--hold SECONDS] FILE...
-Exit status 0 when every file was taken, 1 when one was skipped or timed out.
+usage: defib.py [--link PATH] [--timeout SECONDS] [--hold SECONDS] [--stall BYTES] FILE...
+Exit status 0 when every file was taken, 1 when one was skipped, cancelled or timed out.
 """
 import argparse, binascii, os, re, select, sys, time, tty
 
@@ -54,6 +55,9 @@ class Line:
         """Next header from the receiver as (type, position), or None when nothing came in time."""
         end = time.time() + wait
         while True:
+            if bytes([ZDLE]) * 5 in self.buf:
+                self.buf = b''
+                return ZCAN, 0
             m = HEADER.search(self.buf)
             if m:
                 self.buf = self.buf[m.end():]
@@ -61,9 +65,6 @@ class Line:
                 if crc16(raw[:5]) == int.from_bytes(raw[5:], 'big'):
                     return raw[0], int.from_bytes(raw[1:5], 'little')
                 continue
-            if bytes([ZDLE]) * 5 in self.buf:
-                self.buf = b''
-                return ZCAN, 0
             left = end - time.time()
             if left <= 0 or not select.select([self.fd], [], [], left)[0]:
                 return None
@@ -83,11 +84,15 @@ class Line:
         raise TimeoutError('no answer from the receiver')
 
 
-def send_data(line, data, pos):
-    """Sends data from pos in one ZDATA frame; gives the header that answers ZEOF or a ZRPOS."""
+def send_data(line, data, pos, stall=None):
+    """Sends data from pos in one ZDATA frame; gives the header that answers ZEOF or a ZRPOS. With
+    stall, it goes silent once that many bytes are sent."""
     line.send(hex_header(ZDATA, pos))
     count = 0
     while pos < len(data):
+        if stall is not None and pos >= stall:
+            time.sleep(line.timeout)
+            raise TimeoutError('stalled after %d bytes' % pos)
         chunk, pos, count = data[pos:pos + BLOCK], pos + BLOCK, count + 1
         if pos >= len(data):
             line.send(subpacket(chunk, ZCRCE))
@@ -103,21 +108,22 @@ def send_data(line, data, pos):
     return line.expect((ZRINIT, ZRPOS), hex_header(ZEOF, len(data)), 5.0)
 
 
-def upload(line, path):
+def upload(line, path, stall=None):
     with open(path, 'rb') as f:
         data = f.read()
     name = os.path.basename(path)
-    line.expect((ZRINIT,), hex_header(ZRQINIT))
-    offer = hex_header(ZFILE) + subpacket(name.encode('ascii') + b'\0' + str(len(data)).encode() + b'\0', ZCRCW)
-    got = line.expect((ZRPOS, ZSKIP, ZFERR), offer, 5.0)
+    got = line.expect((ZRINIT,), hex_header(ZRQINIT))
+    if got[0] != ZCAN:
+        offer = hex_header(ZFILE) + subpacket(name.encode('ascii') + b'\0' + str(len(data)).encode() + b'\0', ZCRCW)
+        got = line.expect((ZRPOS, ZSKIP, ZFERR), offer, 5.0)
     while got[0] == ZRPOS:
-        got = send_data(line, data, got[1])
+        got = send_data(line, data, got[1], stall)
     taken = got[0] == ZRINIT
     if got[0] != ZCAN:
         line.expect((ZFIN,), hex_header(ZFIN))
         line.send(b'OO')
-    print('%s %s (%d bytes)' % ('SENT' if taken else 'REFUSED', name, len(data)), flush=True)
-    return taken
+    print('%s %s (%d bytes)' % ('SENT' if taken else 'CANCELLED' if got[0] == ZCAN else 'REFUSED', name, len(data)), flush=True)
+    return taken, got[0] == ZCAN
 
 
 def main():
@@ -125,6 +131,7 @@ def main():
     ap.add_argument('--link', help='make a symlink with this path to the pty')
     ap.add_argument('--timeout', type=float, default=60, help='seconds to wait for each answer')
     ap.add_argument('--hold', type=float, default=1, help='seconds to keep the line open at the end')
+    ap.add_argument('--stall', type=int, help='go silent after this many bytes of the last file')
     ap.add_argument('files', nargs='+')
     args = ap.parse_args()
     master, slave = os.openpty()
@@ -138,7 +145,10 @@ def main():
     line, ok = Line(master, args.timeout), True
     try:
         for path in args.files:
-            ok = upload(line, path) and ok
+            taken, cancelled = upload(line, path, args.stall if path == args.files[-1] else None)
+            ok = taken and ok
+            if cancelled:
+                break
     except TimeoutError as e:
         print('TIMEOUT %s' % e, flush=True)
         ok = False

@@ -80,20 +80,25 @@ namespace SolveRel.Tests
             Assert.Equal("<ecg/>", File.ReadAllText(delivered.Single()));
         }
 
+        /// <summary>One file a read: the device's next one is cancelled, so it knows that file was not taken.</summary>
         [Fact]
-        public void BluetoothTransferReadsOneFile()
+        public void BluetoothTransferReadsOneFileAndCancelsTheNext()
         {
-            string sent = StandIns.NewFile(_in, "case.dat", 12000);
+            string sent = StandIns.NewFile(_in, "case.dat", 12000), next = StandIns.NewFile(_in, "next.dat", 300);
             int progress = 0;
             var transfer = new BluetoothTransfer { Port = 94, Baud = 115200 };
             transfer.Progress += p => progress = Math.Max(progress, p);
-            var defib = StandIns.Defib(PortLink(94), sent);
+            var defib = StandIns.Defib(PortLink(94), sent, next);
             string target = Path.Combine(_out, "received.tmp");
+            DateTime start = DateTime.Now;
             transfer.Read(target);
-            StandIns.Finish(defib);
+            Assert.True(DateTime.Now - start < TimeSpan.FromSeconds(10));
+            string device = StandIns.Finish(defib);
 
             Assert.Equal(File.ReadAllBytes(sent), File.ReadAllBytes(target));
             Assert.Equal(100, progress);
+            Assert.Contains("SENT case.dat", device);
+            Assert.Contains("CANCELLED next.dat", device);
         }
 
         [Fact]

@@ -48,6 +48,30 @@ namespace SolveRel.Tests
             Assert.True(File.Exists(Path.Combine(_out, "second.dat.zollmodemlog")));
         }
 
+        /// <summary>A name already in the folder is skipped and its session ended; a stalled upload's timeout row names it.</summary>
+        [Fact]
+        public void ContinuousModeGoesOnAfterASkipAndReportsTheStalledFile()
+        {
+            File.WriteAllText(Path.Combine(_out, "dup.dat"), "kept");
+            string dup = StandIns.NewFile(_in, "dup.dat", 100), next = StandIns.NewFile(_in, "next.dat", 200), stalled = StandIns.NewFile(_in, "stalled.dat", 5000);
+            var defib = StandIns.Start("python3", string.Format("\"{0}\" --timeout 90 --stall 2048 --link \"{1}\" \"{2}\" \"{3}\" \"{4}\"",
+                Path.Combine(StandIns.Root, "stubs", "defib.py"), Port, dup, next, stalled));
+            defib.StandardOutput.ReadLine();
+            var zenreza = StandIns.ZenreZa(string.Format("-c -x -p={0} -d={1}", Port, _out));
+            string summary = Path.Combine(_out, "RALBERENModemUploadSummaries.csv");
+            for (DateTime end = DateTime.Now.AddSeconds(100); DateTime.Now < end && !(File.Exists(summary) && File.ReadAllLines(summary).Length > 2); )
+                System.Threading.Thread.Sleep(200);
+            zenreza.Kill();
+            defib.Kill();
+
+            Assert.Equal("kept", File.ReadAllText(Path.Combine(_out, "dup.dat")));
+            Assert.Equal(File.ReadAllBytes(next), File.ReadAllBytes(Path.Combine(_out, "next.dat")));
+            string[] rows = File.ReadAllLines(summary);
+            Assert.StartsWith(Path.Combine(_out, "next.dat") + ",200,", rows[1]);
+            Assert.StartsWith(Path.Combine(_out, "stalled.dat") + ",5000,", rows[2]);
+            Assert.Equal("1", rows[2].Split(',')[7]);
+        }
+
         [Fact]
         public void StatusPipeGetsTheTokensInOrder()
         {

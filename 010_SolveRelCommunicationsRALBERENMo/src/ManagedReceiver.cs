@@ -13,7 +13,9 @@ namespace SolveRel.Communications.RALBERENModem
     /// StartReceiver keeps taking files into <see cref="ReceiveFolder"/>: each raises ReceiveComplete
     /// and waits in a queue that GetNextFile takes from into <see cref="CurrentFile"/>. ReceiveFile
     /// takes one file into a folder and returns 0, or the RALBERENModemReceiver.Error that ended it
-    /// (<see cref="PortUnavailable"/> when the port cannot be opened).
+    /// (<see cref="PortUnavailable"/> when the port cannot be opened). It returns when the receiver has
+    /// answered the sender's ZFIN, and ends the link as ZenreZa does without -c: a further file the
+    /// device goes on with is cancelled (ZCAN) and its part is not kept.
     /// Events: StatusUpdate(bytes received, file size), ReceiveComplete(files waiting, file size),
     /// Error(RALBERENModemReceiver.Error, 0), FatalError(error, 0) for a timeout or a port that
     /// cannot be opened.
@@ -23,13 +25,16 @@ namespace SolveRel.Communications.RALBERENModem
         public const int PortUnavailable = -1;
         private const int RESET_TIMEOUT_MILLISECONDS = 60000;
         private const int SESSION_END_MILLISECONDS = 10000;
+        private const int TEARDOWN_PAUSE_MILLISECONDS = 500;
 
         private readonly Queue<string> _ReceivedFiles = new Queue<string>();
         private readonly object _Lock = new object();
         private SerialPortDriver _SerialPort;
         private RALBERENModemReceiver _ZMReceiver;
         private ManualResetEvent _OneFileDone;
+        private ManualResetEvent _SessionEnded;
         private int _OneFileResult;
+        private string _FileTaken;
         private bool _PortFailed;
 
         public event _IReceiverEvents_ErrorEventHandler Error;
@@ -77,13 +82,22 @@ namespace SolveRel.Communications.RALBERENModem
 
         public int ReceiveFile(int port, int baud, string directory)
         {
+            _FileTaken = null;
+            _SessionEnded = new ManualResetEvent(false);
             _OneFileDone = new ManualResetEvent(false);
             if (!Open(port, baud, directory))
                 return PortUnavailable;
             _OneFileDone.WaitOne();
-            // The file is complete at ZEOF; the sender's ZFIN still wants its answer.
-            for (int wait = 0; wait < SESSION_END_MILLISECONDS && _ZMReceiver != null && _ZMReceiver.CurrentState == RALBERENModemReceiver.ReceiverState.Finishing; wait += 10)
-                Thread.Sleep(10);
+            RALBERENModemReceiver receiver = _ZMReceiver;
+            if (receiver == null)
+                return _OneFileResult;
+            // The file is complete at ZEOF; the session ends when the sender's ZFIN is answered. Then
+            // ZenreZa's pause before its teardown, cut short when a further file is cancelled.
+            if (_FileTaken != null && _SessionEnded.WaitOne(SESSION_END_MILLISECONDS))
+            {
+                for (int wait = 0; wait < TEARDOWN_PAUSE_MILLISECONDS && receiver.CurrentState == RALBERENModemReceiver.ReceiverState.Idle; wait += 10)
+                    Thread.Sleep(10);
+            }
             Close(false);
             return _OneFileResult;
         }
@@ -107,6 +121,7 @@ namespace SolveRel.Communications.RALBERENModem
                 parser.DataBlockReceived += _ZMReceiver.DataBlockReceived;
                 parser.DataBlockCRCError += _ZMReceiver.DataBlockError;
                 parser.FrameHeaderReceived += _ZMReceiver.FrameHeaderReceived;
+                parser.FrameHeaderReceived += OnHeaderHandled;
                 parser.FrameHeaderCRCError += _ZMReceiver.FrameHeaderError;
 
                 _ZMReceiver.ReceivedFilePath = folder;
@@ -150,8 +165,25 @@ namespace SolveRel.Communications.RALBERENModem
             FatalError?.Invoke((int)error, 0);
         }
 
+        /// <summary>Runs after the receiver has handled a header. Once ReceiveFile has its file, any
+        /// state but Finishing ends that file's session; a further file after that is cancelled at
+        /// once (ZCAN), before any of it is taken.</summary>
+        private void OnHeaderHandled(FrameHeader header)
+        {
+            RALBERENModemReceiver receiver = _ZMReceiver;
+            if (_FileTaken == null || receiver == null)
+                return;
+            RALBERENModemReceiver.ReceiverState state = receiver.CurrentState;
+            if (_SessionEnded.WaitOne(0) && state != RALBERENModemReceiver.ReceiverState.Idle && state != RALBERENModemReceiver.ReceiverState.Halted)
+                receiver.Run = false;
+            else if (state != RALBERENModemReceiver.ReceiverState.Finishing)
+                _SessionEnded.Set();
+        }
+
         private void OnFileReceived(RALBERENModemReceiver.TransferStats transfer)
         {
+            if (_OneFileDone != null && !_OneFileDone.WaitOne(0))
+                _FileTaken = transfer.FileName;
             int waiting;
             lock (_ReceivedFiles)
             {

@@ -575,7 +575,7 @@ namespace SolveRel.Communications.RALBERENModem
         private static void _ZMReceiver_ErrorReport(RALBERENModemReceiver.Error code, string message, int arg1, int arg2)
         {
             if (_DiagnosticMode && LogFlagIsSet(LogLevel.Summary) && (code == RALBERENModemReceiver.Error.Timeout))
-                WriteTransferReportFile(_ZMReceiver.LastTransfer, ByteStreamDriver.ErrorCode.None, RALBERENModemReceiver.Error.Timeout);
+                WriteTransferReportFile(_ZMReceiver.CurrentTransfer ?? _ZMReceiver.LastTransfer, ByteStreamDriver.ErrorCode.None, RALBERENModemReceiver.Error.Timeout);
 
             if (_StatusViaPipe)
             {

@@ -934,7 +934,9 @@ namespace SolveRel.Communications.RALBERENModem
                     break;
 
                 case ZModemParser.FrameType.ZFIN:
-                    if (_CurrentState == ReceiverState.Finishing)
+                    // ZFIN is answered after a file, and while waiting for a file name (after a
+                    // ZSKIP the sender ends its session).
+                    if (_CurrentState == ReceiverState.Finishing || _CurrentState == ReceiverState.NegotiatingFileName)
                     {
                         // Idle is entered before replying, so the finished transfer is already
                         // archived when ZFIN goes out.

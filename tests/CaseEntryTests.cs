@@ -56,6 +56,21 @@ namespace SolveRel.Tests
         }
 
         [Fact]
+        public void GridShowsTheCaseEditStyle()
+        {
+            new AppSettings().SetIsLocked(true);
+            using (var form = new CaseEntryForm(new List<string> { CaseFile("styled.case") }))
+            {
+                form.Show();
+                var grid = Ui.Field<DataGrid>(form, "m_dataGrid");
+                var style = (DataGridTableStyle)typeof(DataGrid).GetProperty("CurrentTableStyle", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(grid);
+                Assert.Contains(style, grid.TableStyles.Cast<DataGridTableStyle>());
+                Assert.StartsWith(ApplicationForm.Mandatory, style.GridColumnStyles["Run"].HeaderText);
+                Assert.True(style.GridColumnStyles["Date"].ReadOnly);
+            }
+        }
+
+        [Fact]
         public void UpdateSavesTheEditsIntoEachFile()
         {
             var files = new List<string> { CaseFile("one.case"), CaseFile("two.case") };

@@ -1,7 +1,11 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using RALBEREN.CodeData.Parser;
 using RALBEREN.CodeData.SolveRelRetriever;
+using RALBEREN.CodeData.Transfer;
 using Xunit;
 
 namespace SolveRel.Tests
@@ -61,6 +65,79 @@ namespace SolveRel.Tests
             Assert.Equal(ConnectAction.Serial, settings.GetConnectAction());
             Assert.Equal(7, settings.GetSerialPort());
             Assert.Equal(38400, settings.GetSerialBaudRate());
+            Assert.Equal(ConnectAction.Bluetooth, settings.PatientMonitorSourceType);
+        }
+
+        [Fact]
+        public void ConnectDefibTakesReportsOverBluetoothByDefault()
+        {
+            Environment.SetEnvironmentVariable("BLUETOOTH_DEVICES", "RALBEREN A=00:12:34:56:78:01;RALBEREN B=00:12:34:56:78:02");
+            using (var form = new Form())
+            {
+                var control = new Control12LeadSubmission();
+                form.Controls.Add(control);
+                form.Show();
+                // The list's first entry is the E Series / PCR Series 5 monitor.
+                Ui.Field<ComboBox>(control, "m_cmbDefibList").SelectedIndex = 0;
+                Assert.Equal(1, Ui.Answering<BluetoothDeviceForm>(() => Ui.Click(control, "m_btnSubmitBluetooth"), f => f.Close()));
+            }
+        }
+
+        [Fact]
+        public void NetworkSettingsAreKeptThroughTheMenu()
+        {
+            using (var main = new ApplicationForm())
+            {
+                main.Show();
+                var item = ((ToolStripMenuItem)main.MainMenuStrip.Items[1]).DropDownItems[2];
+                Ui.Answering<NetworkSettingsForm>(item.PerformClick, f =>
+                {
+                    f.SetProfileName("clinic");
+                    f.SetNetworkName("ward-3");
+                    f.SetPassword("s3cret");
+                    f.SetSecurityType(NetworkSecurityType.WPA2);
+                    f.SetKeySelected(true);
+                    f.SetPassphrase("phrase");
+                    Ui.Click(f, "m_OK");
+                });
+                var seen = new List<object>();
+                Ui.Answering<NetworkSettingsForm>(item.PerformClick, f =>
+                {
+                    seen.AddRange(new object[] { f.GetProfileName(), f.GetNetworkName(), f.GetPassword(), f.GetSecurityType(), f.IsOpenSelected(), f.IsKeySelected(), f.GetPassphrase() });
+                    Ui.Click(f, "m_cancel");
+                });
+                Assert.Equal(new object[] { "clinic", "ward-3", "s3cret", NetworkSecurityType.WPA2, false, true, "phrase" }, seen);
+            }
+        }
+
+        /// <summary>Every visible control of each screen the menus open lies inside its parent's client area.</summary>
+        [Fact]
+        public void EveryControlLiesInsideItsWindow()
+        {
+            string folder = StandIns.NewFolder(), file = Path.Combine(folder, "one.case");
+            File.WriteAllLines(file, new[] { "Date=2026-05-01", "Time=09:30:00", "RunNumber=R-1" });
+            Environment.SetEnvironmentVariable("BLUETOOTH_DEVICES", "RALBEREN A=00:12:34:56:78:01;RALBEREN B=00:12:34:56:78:02");
+            var outside = new List<string>();
+            foreach (Func<Form> screen in new Func<Form>[] { () => new ApplicationForm(), () => new SettingsForm(), () => new SettingsForm2(), () => new NetworkSettingsForm(),
+                () => new CaseEntryForm(new List<string> { file }), () => new WebServiceSelectionForm(), () => new BluetoothDeviceForm(), () => new FileSelectionDialog() })
+            {
+                using (Form form = screen())
+                {
+                    Ui.ClosingMessageBoxes(form.Show);
+                    Outside(form, form.GetType().Name, outside);
+                }
+            }
+            Assert.Empty(outside);
+        }
+
+        private static void Outside(Control parent, string path, List<string> outside)
+        {
+            foreach (Control child in parent.Controls.Cast<Control>().Where(c => c.Visible))
+            {
+                if (!parent.ClientRectangle.Contains(child.Bounds))
+                    outside.Add(path + "/" + child.Name + " " + child.Bounds);
+                Outside(child, path + "/" + child.Name, outside);
+            }
         }
 
         [Fact]

@@ -28,14 +28,25 @@ namespace SolveRel.Tests
         /// <summary>Runs the action and closes each message box it shows; gives how many there were.</summary>
         public static int ClosingMessageBoxes(Action action)
         {
-            int shown = 0;
+            return Answering(f => f.GetType().FullName.Contains("MessageBox"), f => f.Close(), action);
+        }
+
+        /// <summary>Runs the action and hands each form of type T it shows to answer; gives how many there were.</summary>
+        public static int Answering<T>(Action action, Action<T> answer) where T : Form
+        {
+            return Answering(f => f is T, f => answer((T)f), action);
+        }
+
+        private static int Answering(Func<Form, bool> which, Action<Form> answer, Action action)
+        {
+            var seen = new List<Form>();
             var timer = new Timer { Interval = 50 };
             timer.Tick += (sender, e) =>
             {
-                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().FullName.Contains("MessageBox")).ToList())
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Visible && which(f) && !seen.Contains(f)).ToList())
                 {
-                    shown++;
-                    box.Close();
+                    seen.Add(form);
+                    answer(form);
                 }
             };
             timer.Start();
@@ -47,7 +58,7 @@ namespace SolveRel.Tests
             {
                 timer.Stop();
             }
-            return shown;
+            return seen.Count;
         }
     }
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using RALBEREN.CodeData.Parser;
+using RALBEREN.CodeData.Transfer;
 
 /// <summary>
 /// The settings in the forms their callers use: the 12-lead screen's properties, SettingsForm's
@@ -31,10 +32,11 @@ public sealed partial class AppSettings
         set { SetDefibType(value); }
     }
 
+    /// <summary>Where Connect defib takes a patient monitor's reports from: Bluetooth or FilePath.</summary>
     public ConnectAction PatientMonitorSourceType
     {
-        get { return GetAnalysisMode(); }
-        set { SetAnalysisMode(value); }
+        get { return GetApplicationSetting("PatientMonitorSourceType", ConnectAction.Bluetooth, false); }
+        set { SaveApplicationSetting("PatientMonitorSourceType", value, false); }
     }
 
     public string ServerAddress
@@ -130,6 +132,52 @@ public sealed partial class AppSettings
     {
         get { return GetApplicationSetting("Password", string.Empty, true); }
         set { SaveApplicationSetting("Password", value, true); }
+    }
+
+    #endregion
+
+    #region NetworkSettingsForm
+
+    public string ProfileName
+    {
+        get { return GetApplicationSetting("ProfileName", string.Empty, false); }
+        set { SaveApplicationSetting("ProfileName", value, false); }
+    }
+
+    public string NetworkName
+    {
+        get { return GetApplicationSetting("NetworkName", string.Empty, false); }
+        set { SaveApplicationSetting("NetworkName", value, false); }
+    }
+
+    public string NetworkPassword
+    {
+        get { return GetApplicationSetting("NetworkPassword", string.Empty, true); }
+        set { SaveApplicationSetting("NetworkPassword", value, true); }
+    }
+
+    public NetworkSecurityType SecurityType
+    {
+        get { return GetApplicationSetting("SecurityType", default(NetworkSecurityType), false); }
+        set { SaveApplicationSetting("SecurityType", value, false); }
+    }
+
+    public bool OpenSelected
+    {
+        get { return GetApplicationSetting("OpenSelected", true, false); }
+        set { SaveApplicationSetting("OpenSelected", value, false); }
+    }
+
+    public bool KeySelected
+    {
+        get { return GetApplicationSetting("KeySelected", false, false); }
+        set { SaveApplicationSetting("KeySelected", value, false); }
+    }
+
+    public string Passphrase
+    {
+        get { return GetApplicationSetting("Passphrase", string.Empty, false); }
+        set { SaveApplicationSetting("Passphrase", value, false); }
     }
 
     #endregion

@@ -28,7 +28,7 @@ public sealed class ApplicationForm : Form
         var settingsMenu = new ToolStripMenuItem(Resources.MenuSettings);
         settingsMenu.DropDownItems.Add(Resources.MenuGeneralSettings, null, (sender, e) => Open(new SettingsForm()));
         settingsMenu.DropDownItems.Add(Resources.MenuDefibSettings, null, (sender, e) => Open(new SettingsForm2()));
-        settingsMenu.DropDownItems.Add(Resources.MenuNetworkSettings, null, (sender, e) => Open(new NetworkSettingsForm()));
+        settingsMenu.DropDownItems.Add(Resources.MenuNetworkSettings, null, (sender, e) => EditNetworkSettings());
         var casesMenu = new ToolStripMenuItem(Resources.MenuCases);
         casesMenu.DropDownItems.Add(Resources.MenuRetrieveBluetooth, null, (sender, e) => Run(RetrieveOverBluetooth));
         casesMenu.DropDownItems.Add(Resources.MenuRetrieveXSeries, null, (sender, e) => Run(RetrieveFromXSeries));
@@ -44,6 +44,31 @@ public sealed class ApplicationForm : Form
     {
         using (form)
             form.ShowDialog(this);
+    }
+
+    /// <summary>The network settings: the form shows what is kept, and OK keeps what it holds.</summary>
+    private void EditNetworkSettings()
+    {
+        var settings = new AppSettings();
+        using (var form = new NetworkSettingsForm())
+        {
+            form.SetProfileName(settings.ProfileName);
+            form.SetNetworkName(settings.NetworkName);
+            form.SetPassword(settings.NetworkPassword);
+            form.SetSecurityType(settings.SecurityType);
+            form.SetOpenSelected(settings.OpenSelected);
+            form.SetKeySelected(settings.KeySelected);
+            form.SetPassphrase(settings.Passphrase);
+            if (form.ShowDialog(this) != DialogResult.OK)
+                return;
+            settings.ProfileName = form.GetProfileName();
+            settings.NetworkName = form.GetNetworkName();
+            settings.NetworkPassword = form.GetPassword();
+            settings.SecurityType = form.GetSecurityType();
+            settings.OpenSelected = form.IsOpenSelected();
+            settings.KeySelected = form.IsKeySelected();
+            settings.Passphrase = form.GetPassphrase();
+        }
     }
 
     private void Run(Action action)

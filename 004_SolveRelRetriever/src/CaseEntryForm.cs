@@ -201,7 +201,7 @@ public sealed class CaseEntryForm : Form
     {
         var table = new DataGridTableStyle
                         {
-                            MappingName = "CaseEdit",
+                            MappingName = "CaseEdit[]",
                             RowHeadersVisible = false,
                             ReadOnly = false
                         };

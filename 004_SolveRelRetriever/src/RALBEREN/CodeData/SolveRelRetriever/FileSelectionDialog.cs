@@ -20,6 +20,7 @@ namespace RALBEREN.CodeData.SolveRelRetriever
                 new Label { Text = Resources.MiddleName }, middleName,
                 new Label { Text = Resources.LastName }, lastName,
                 new Label { Text = Resources.PatientIdCaption }, patientId));
+            ActiveControl = firstName;
         }
 
         public PatientInfo PatientInfo

@@ -119,7 +119,8 @@ namespace SolveRel.Tests
             Environment.SetEnvironmentVariable("BLUETOOTH_DEVICES", "RALBEREN A=00:12:34:56:78:01;RALBEREN B=00:12:34:56:78:02");
             var outside = new List<string>();
             foreach (Func<Form> screen in new Func<Form>[] { () => new ApplicationForm(), () => new SettingsForm(), () => new SettingsForm2(), () => new NetworkSettingsForm(),
-                () => new CaseEntryForm(new List<string> { file }), () => new WebServiceSelectionForm(), () => new BluetoothDeviceForm(), () => new FileSelectionDialog() })
+                () => new CaseEntryForm(new List<string> { file }), () => new WebServiceSelectionForm(), () => new BluetoothDeviceForm(), () => new DeviceSelectionDialog(), () => new FileSelectionDialog(),
+                () => new DistributionListForm(new RALBEREN.CodeData.TwelveLeadClient.TwelveLeadSubmissionClient()) })
             {
                 using (Form form = screen())
                 {

@@ -50,6 +50,7 @@ namespace SolveRel.Communications.RALBERENModem
 
         public int StartReceiver(int nPort, int nBps, int nLogging, int lHWnd)
         {
+            _FileTaken = null;
             return Open(nPort, nBps, ReceiveFolder) ? 0 : PortUnavailable;
         }
 

@@ -52,8 +52,14 @@ namespace SolveRel.Tests
         /// <summary>The defibrillator stand-in; its pty is linked at <paramref name="link"/> before this returns.</summary>
         public static Process Defib(string link, params string[] files)
         {
-            var p = Start("python3", string.Format("\"{0}\" --timeout 30 --link \"{1}\" {2}",
-                Path.Combine(Root, "stubs", "defib.py"), link, string.Join(" ", files.Select(f => "\"" + f + "\""))));
+            return DefibWith("--timeout 30", link, files);
+        }
+
+        /// <summary>The defibrillator stand-in with options of its own.</summary>
+        public static Process DefibWith(string options, string link, params string[] files)
+        {
+            var p = Start("python3", string.Format("\"{0}\" {1} --link \"{2}\" {3}",
+                Path.Combine(Root, "stubs", "defib.py"), options, link, string.Join(" ", files.Select(f => "\"" + f + "\""))));
             p.StandardOutput.ReadLine();
             return p;
         }

@@ -54,9 +54,7 @@ namespace SolveRel.Tests
         {
             File.WriteAllText(Path.Combine(_out, "dup.dat"), "kept");
             string dup = StandIns.NewFile(_in, "dup.dat", 100), next = StandIns.NewFile(_in, "next.dat", 200), stalled = StandIns.NewFile(_in, "stalled.dat", 5000);
-            var defib = StandIns.Start("python3", string.Format("\"{0}\" --timeout 90 --stall 2048 --link \"{1}\" \"{2}\" \"{3}\" \"{4}\"",
-                Path.Combine(StandIns.Root, "stubs", "defib.py"), Port, dup, next, stalled));
-            defib.StandardOutput.ReadLine();
+            var defib = StandIns.DefibWith("--timeout 90 --stall 2048", Port, dup, next, stalled);
             var zenreza = StandIns.ZenreZa(string.Format("-c -x -p={0} -d={1}", Port, _out));
             string summary = Path.Combine(_out, "RALBERENModemUploadSummaries.csv");
             for (DateTime end = DateTime.Now.AddSeconds(100); DateTime.Now < end && !(File.Exists(summary) && File.ReadAllLines(summary).Length > 2); )

@@ -34,7 +34,7 @@ namespace SolveRel.Communications.RALBERENModem
         private ManualResetEvent _OneFileDone;
         private ManualResetEvent _SessionEnded;
         private int _OneFileResult;
-        private string _FileTaken;
+        private bool _FileTaken;
         private bool _PortFailed;
 
         public event _IReceiverEvents_ErrorEventHandler Error;
@@ -50,7 +50,7 @@ namespace SolveRel.Communications.RALBERENModem
 
         public int StartReceiver(int nPort, int nBps, int nLogging, int lHWnd)
         {
-            _FileTaken = null;
+            _FileTaken = false;
             return Open(nPort, nBps, ReceiveFolder) ? 0 : PortUnavailable;
         }
 
@@ -83,7 +83,7 @@ namespace SolveRel.Communications.RALBERENModem
 
         public int ReceiveFile(int port, int baud, string directory)
         {
-            _FileTaken = null;
+            _FileTaken = false;
             _SessionEnded = new ManualResetEvent(false);
             _OneFileDone = new ManualResetEvent(false);
             if (!Open(port, baud, directory))
@@ -94,7 +94,7 @@ namespace SolveRel.Communications.RALBERENModem
                 return _OneFileResult;
             // The file is complete at ZEOF; the session ends when the sender's ZFIN is answered. Then
             // ZenreZa's pause before its teardown, cut short when a further file is cancelled.
-            if (_FileTaken != null && _SessionEnded.WaitOne(SESSION_END_MILLISECONDS))
+            if (_FileTaken && _SessionEnded.WaitOne(SESSION_END_MILLISECONDS))
             {
                 for (int wait = 0; wait < TEARDOWN_PAUSE_MILLISECONDS && receiver.CurrentState == RALBERENModemReceiver.ReceiverState.Idle; wait += 10)
                     Thread.Sleep(10);
@@ -172,7 +172,7 @@ namespace SolveRel.Communications.RALBERENModem
         private void OnHeaderHandled(FrameHeader header)
         {
             RALBERENModemReceiver receiver = _ZMReceiver;
-            if (_FileTaken == null || receiver == null)
+            if (!_FileTaken || receiver == null)
                 return;
             RALBERENModemReceiver.ReceiverState state = receiver.CurrentState;
             if (_SessionEnded.WaitOne(0) && state != RALBERENModemReceiver.ReceiverState.Idle && state != RALBERENModemReceiver.ReceiverState.Halted)
@@ -184,7 +184,7 @@ namespace SolveRel.Communications.RALBERENModem
         private void OnFileReceived(RALBERENModemReceiver.TransferStats transfer)
         {
             if (_OneFileDone != null && !_OneFileDone.WaitOne(0))
-                _FileTaken = transfer.FileName;
+                _FileTaken = true;
             int waiting;
             lock (_ReceivedFiles)
             {

@@ -2,12 +2,19 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Reflection;
+using System.Net.Sockets;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Text;
 using BluetoothSDK;
 using RALBEREN.CodeData.Defibrillator.Communications.Shared;
 using RALBEREN.CodeData.Defibrillator.Communications.Transfer;
 using RALBEREN.CodeData.Defibrillator.Communications.Transfer.Enums;
 using RALBEREN.CodeData.Defibrillator.Communications.Transfer.Factories;
+using RALBEREN.CodeData.Defibrillator.Communications.Transfer.Interfaces;
 using Xunit;
 
 namespace SolveRel.Tests
@@ -61,6 +68,55 @@ namespace SolveRel.Tests
                     audio.FileStream.CopyTo(output);
                 Assert.Equal(File.ReadAllBytes(Path.Combine(_folder, "C1.zav")), File.ReadAllBytes(saved));
             }
+        }
+
+        private class RecordingHandler : HttpMessageHandler
+        {
+            public readonly System.Collections.Generic.List<Uri> Requests = new System.Collections.Generic.List<Uri>();
+
+            protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken token)
+            {
+                Requests.Add(request.RequestUri);
+                return Task.FromResult(new HttpResponseMessage(HttpStatusCode.OK) { Content = new StringContent("{}") });
+            }
+        }
+
+        private static object Internal(string type, params object[] args)
+        {
+            return Activator.CreateInstance(typeof(DeviceInfo).Assembly.GetType(type), BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public, null, args, null);
+        }
+
+        [Fact]
+        public void TlsClientAsksOverHttpsAndKeepsAnInjectedClient()
+        {
+            var client = (IDisposable)Internal("RALBEREN.CodeData.Defibrillator.Communications.Transfer.Clients.XSeriesWebClient", "127.0.0.1:" + _port, true, "", "");
+            var handler = new RecordingHandler();
+            client.GetType().GetProperty("HttpClient", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(client, new HttpClient(handler));
+            var device = (IDeviceClient)client;
+            Assert.Empty(device.GetAvailableCases().Result);
+            Assert.Equal("{}", new StreamReader(device.GetCase("C1").Result.FileStream).ReadToEnd());
+            Assert.Equal(new[] { "https", "https" }, handler.Requests.Select(u => u.Scheme));
+        }
+
+        [Fact]
+        public void HelpersReleaseTheirPortAndCompressedStreamsStayReadable()
+        {
+            using (var piped = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp))
+            {
+                const string helper = "RALBEREN.CodeData.Defibrillator.Communications.Transfer.Helpers.TCPHelper";
+                var first = (IDisposable)Internal(helper, piped);
+                int port = ((IPEndPoint)first.GetType().GetProperty("ListeningPoint").GetValue(first)).Port;
+                first.Dispose();
+                var second = (IDisposable)Internal(helper, piped);
+                Assert.Equal(port, ((IPEndPoint)second.GetType().GetProperty("ListeningPoint").GetValue(second)).Port);
+                second.Dispose();
+            }
+
+            var compression = typeof(DeviceInfo).Assembly.GetType("RALBEREN.CodeData.Defibrillator.Communications.Transfer.Helpers.CompressionHelper");
+            var packed = (MemoryStream)compression.GetMethod("CompressStream").Invoke(null, new object[] { new MemoryStream(Encoding.UTF8.GetBytes("<case />")) });
+            packed.Position = 0;
+            var unpacked = (MemoryStream)compression.GetMethod("DecompressStream").Invoke(null, new object[] { packed });
+            Assert.Equal("<case />", Encoding.UTF8.GetString(unpacked.ToArray()));
         }
 
         [Fact]

@@ -161,6 +161,11 @@ namespace RALBEREN.CodeData.Defibrillator.Communications.Transfer.Clients
         {
             var uriBuilder = CreateUriBuilder();
 
+            if (useTLS)
+            {
+                uriBuilder.Scheme = "https";
+            }
+
             uriBuilder.Path = Resources.apiCases;
 
             if (!string.IsNullOrWhiteSpace(caseId))
@@ -232,8 +237,10 @@ namespace RALBEREN.CodeData.Defibrillator.Communications.Transfer.Clients
         {
             MemoryStream ms;
 
-            using (var httpClient = HttpClient ?? new HttpClient())
+            // Only a client made here is disposed here; an injected one serves later requests too.
+            using (var ownClient = HttpClient == null ? new HttpClient() : null)
             {
+                var httpClient = HttpClient ?? ownClient;
                 httpClient.DefaultRequestHeaders.Authorization = GetHeaders(username, password);
                 httpClient.DefaultRequestHeaders.Accept.Clear();
                 httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue(accept));
@@ -243,7 +250,7 @@ namespace RALBEREN.CodeData.Defibrillator.Communications.Transfer.Clients
                     httpClient.DefaultRequestHeaders.AcceptEncoding.Add(new StringWithQualityHeaderValue("gzip"));
                 }
 
-                var response = await httpClient.GetAsync(uri);
+                using var response = await httpClient.GetAsync(uri);
                 if (!response.IsSuccessStatusCode)
                 {
                     throw new UnsuccessfulTransferException(response.ReasonPhrase);

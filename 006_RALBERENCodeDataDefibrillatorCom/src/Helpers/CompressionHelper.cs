@@ -38,8 +38,8 @@ namespace RALBEREN.CodeData.Defibrillator.Communications.Transfer.Helpers
             memoryStream.WriteByte((byte)0);
 
             // Disposing the DeflateStream flushes the final block, so the memory stream is only
-            // complete after this block.
-            using (DeflateStream deflateStream = new DeflateStream(memoryStream, CompressionMode.Compress))
+            // complete after this block; it is left open for the caller.
+            using (DeflateStream deflateStream = new DeflateStream(memoryStream, CompressionMode.Compress, true))
             {
                 stream.CopyTo(deflateStream);
             }

@@ -17,8 +17,7 @@ namespace RALBEREN.CodeData.Defibrillator.Communications.Transfer.Helpers
         private readonly int[] _freeTcpPorts = Enumerable.Range(60100, 1000).ToArray();
 
         /// <summary>
-        /// Static, so port reservations are shared by all instances; a port is never removed again,
-        /// even after Dispose.
+        /// Static, so port reservations are shared by all instances; Dispose releases the port.
         /// </summary>
         private static List<int> UsedTcpPorts = new List<int>();
 
@@ -52,6 +51,11 @@ namespace RALBEREN.CodeData.Defibrillator.Communications.Transfer.Helpers
 
         public void Dispose()
         {
+            if (ListeningPoint != null)
+            {
+                UsedTcpPorts.Remove(ListeningPoint.Port);
+            }
+
             if (_listener != null)
             {
                 _listener.Close();

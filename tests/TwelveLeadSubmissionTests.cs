@@ -50,7 +50,7 @@ namespace SolveRel.Tests
             client.PatientFirstName = "Ada";
             client.PatientLastName = "Lovelace";
             client.PatientID = "P-1815";
-            Assert.True(client.SubmitTwelveLead(new TwelveLeadInfo { FileName = "ecg.dat", TwelveLeadAsString = Convert.ToBase64String(file) }));
+            Assert.True(client.SubmitTwelveLead(new TwelveLeadInfo { FileName = "ecg.dat", TwelveLeadAsString = Convert.ToBase64String(file), TwelveLead = JObject.Parse("{\"Leads\":12}") }));
 
             var kept = JObject.Parse(File.ReadAllText(Path.Combine(_store, "1.json")));
             Assert.Equal("Emergency", (string)kept["DistributionList"]);

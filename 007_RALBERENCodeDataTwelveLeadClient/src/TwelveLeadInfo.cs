@@ -33,10 +33,18 @@ namespace RALBEREN.CodeData.TwelveLeadClient.BusinessEntities
         public string TwelveLeadAsString { get; set; }
 
         /// <summary>
-        /// A JObject may not serialize as expected with DataContractJsonSerializer.
+        /// DataContractJsonSerializer rejects a JObject as a recursive collection, so it travels as
+        /// JSON text in the TwelveLead member below.
         /// </summary>
-        [DataMember]
+        [IgnoreDataMember]
         public JObject TwelveLead { get; set; }
+
+        [DataMember(Name = "TwelveLead")]
+        private string TwelveLeadJson
+        {
+            get { return TwelveLead?.ToString(Newtonsoft.Json.Formatting.None); }
+            set { TwelveLead = value == null ? null : JObject.Parse(value); }
+        }
 
         [DataMember]
         public VitalSignsInfo VitalSigns { get; set; }

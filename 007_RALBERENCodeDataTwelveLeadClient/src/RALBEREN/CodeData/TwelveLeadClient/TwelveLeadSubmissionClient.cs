@@ -150,7 +150,7 @@ namespace RALBEREN.CodeData.TwelveLeadClient
                 ClientType = SourceType.XSeries
             };
 
-            WebClient client = new WebClient();
+            using WebClient client = new WebClient();
             try
             {
                 // Headers must be filled before the download starts, because WebClient sends
@@ -229,7 +229,7 @@ namespace RALBEREN.CodeData.TwelveLeadClient
 
             // Serialization and compression run outside the try block, so their errors are thrown
             // to the caller instead of returning false.
-            WebClient client = new WebClient();
+            using WebClient client = new WebClient();
 
             MemoryStream dataStream = new MemoryStream();
             DataContractJsonSerializer ser = new DataContractJsonSerializer(typeof(DeviceTwelveLeadSaveMessage));

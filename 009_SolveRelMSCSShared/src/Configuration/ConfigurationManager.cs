@@ -864,8 +864,9 @@ namespace SolveRel.MSCS.Shared.Configuration
                     return;
                 }
                 // This always resolves against the default ConfigurationFolder, whatever folder
-                // the setting was loaded from.
-                string fileName = GetConfigurationFileName(fileType, sections[0], ConfigurationFolder);
+                // the setting was loaded from. The whole path is passed, since a SubFolder file is
+                // named by its second section.
+                string fileName = GetConfigurationFileName(fileType, sectionPath, ConfigurationFolder);
                 if (string.IsNullOrEmpty(fileName))
                 {
                     return;
@@ -926,17 +927,17 @@ namespace SolveRel.MSCS.Shared.Configuration
                 // stream and not as FileNotFoundException.
                 using (Stream fileStream = LoadConfigurationFile(configFileType, sectionPath, "", ConfigurationFileAccessType.Write, ConfigurationFolder))
                 {
-                    // Returning here leaves behind the zero-length file that the open just
-                    // created.
+                    // The zero-length file that the open just created is removed again, since a
+                    // later read could not parse it.
                     if (fileStream.Length == 0)
                     {
                         // if the file doesn't exist, there is nothing to delete
+                        fileStream.Close();
+                        File.Delete(GetConfigurationFileName(configFileType, sectionPath, ConfigurationFolder));
                         return;
                     }
                     xDoc = ConfigurationXMLHelper.LoadXmlFromStream(fileStream);
-                    // The full section path is used here without AdjustSectionPathForXML, unlike
-                    // the Get and Save paths.
-                    ConfigurationXMLHelper.DeleteValue(xDoc, sectionPath, entryName);
+                    ConfigurationXMLHelper.DeleteValue(xDoc, AdjustSectionPathForXML(configFileType, sectionPath), entryName);
                     ConfigurationXMLHelper.SaveXmlToStream(fileStream, xDoc);
                 }
                 // Runs after the using block so the exclusive handle is released before the file
@@ -981,11 +982,13 @@ namespace SolveRel.MSCS.Shared.Configuration
                 {
                     if (fileStream.Length == 0)
                     {
-                        // No section to delete if no file
+                        // No section to delete if no file; the empty file the open made goes too
+                        fileStream.Close();
+                        File.Delete(GetConfigurationFileName(configFileType, sectionPath, ConfigurationFolder));
                         return;
                     }
                     xDoc = ConfigurationXMLHelper.LoadXmlFromStream(fileStream);
-                    ConfigurationXMLHelper.DeleteSection(xDoc, sectionPath);
+                    ConfigurationXMLHelper.DeleteSection(xDoc, AdjustSectionPathForXML(configFileType, sectionPath));
                     ConfigurationXMLHelper.SaveXmlToStream(fileStream, xDoc);
                 }
                 // Delete the configuration file too, if removing the section left it empty.
@@ -1046,8 +1049,12 @@ namespace SolveRel.MSCS.Shared.Configuration
                 catch (DirectoryNotFoundException e)
                 {
                     // Only a write creates the missing folder; the continue retries the open
-                    // without counting against the IOException limit. A read with no folder falls
-                    // through to the exception below.
+                    // without counting against the IOException limit. A read with no folder is a
+                    // missing file, like the FileNotFoundException above.
+                    if (fileAccessType == ConfigurationFileAccessType.Read)
+                    {
+                        throw new FileNotFoundException(e.Message, fileName, e);
+                    }
                     if (fileAccessType == ConfigurationFileAccessType.Write)
                     {
                         string directory = Path.GetDirectoryName(fileName);
@@ -1085,7 +1092,15 @@ namespace SolveRel.MSCS.Shared.Configuration
             }
 
             // BEFORE RETURNING THE CONFIG FILE MERGE ANY TEMPLATE FILES IF THEY EXIST
-            ConfigurationXMLHelper.MergeTemplate(fileStream, fileName.Replace(".xml", ".tpl"));
+            try
+            {
+                ConfigurationXMLHelper.MergeTemplate(fileStream, fileName.Replace(".xml", ".tpl"));
+            }
+            catch
+            {
+                fileStream.Dispose();
+                throw;
+            }
 
             return fileStream;
         }
@@ -1234,9 +1249,8 @@ namespace SolveRel.MSCS.Shared.Configuration
             if (configFileType == ConfigurationFileType.SubFolder && sectionPath.Contains("/") == true)
             {
                 string[] sections = ConfigurationXMLHelper.SplitSectionPath(sectionPath);
-                // Replace removes every occurrence of "first/", not only the leading one, so a
-                // path that repeats its first section loses the later occurrences too.
-                return sectionPath.Replace(sections[0] + "/", "");
+                // Only the leading "first/" is removed; a later segment with the same name stays.
+                return sectionPath.Remove(sectionPath.IndexOf(sections[0] + "/", StringComparison.Ordinal), sections[0].Length + 1);
             }
             return sectionPath;
         }

@@ -199,7 +199,7 @@ namespace SolveRel.MSCS.Shared.Configuration
 			}
             // The template is opened with FileShare.None so no other process changes it mid-merge.
             // It is closed and deleted only after the merged config has been saved.
-            var templateStream = new FileStream(templateFilename, FileMode.Open, FileAccess.Read, FileShare.None);
+            using var templateStream = new FileStream(templateFilename, FileMode.Open, FileAccess.Read, FileShare.None);
 			var templateDoc = new XmlDocument();
 			templateDoc.XmlResolver = null;
 			// Loading the config here moves its stream position, which is why both exits that
@@ -215,8 +215,7 @@ namespace SolveRel.MSCS.Shared.Configuration
 			}
 			templateDoc.Load(templateStream);
 
-			// A template with no root element returns without closing the stream or deleting the
-			// file.
+			// A template with no root element returns without deleting the file.
 			if(templateDoc.DocumentElement == null)
 			{
 				return;
@@ -372,7 +371,7 @@ namespace SolveRel.MSCS.Shared.Configuration
 			XmlNode parentNode = node.ParentNode;
 			
 			// Remove the node only if it isn't the root document
-			if (parentNode == xDoc.DocumentElement)
+			if (node == xDoc.DocumentElement)
 			{
 				// we'll remove all children nodes if the current node is the root node
 				while (node.HasChildNodes)
@@ -385,7 +384,7 @@ namespace SolveRel.MSCS.Shared.Configuration
 			parentNode.RemoveChild(node);
 			// OK, we now have removed the child node, we need to start removing nodes
 			// but only if they don't have any more child nodes
-			while (parentNode.HasChildNodes == false)
+			while (parentNode != xDoc.DocumentElement && parentNode.HasChildNodes == false)
 			{
 				XmlNode removeParent = parentNode.ParentNode;
 				removeParent.RemoveChild(parentNode);

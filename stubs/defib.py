@@ -8,8 +8,11 @@ CR LF XON, ZRQINIT -> ZRINIT, ZFILE with a ZCRCW subpacket "name\\0size\\0" -> Z
 1024-byte ZCRCG subpackets, a ZCRCQ every tenth (answered by ZACK) and a last ZCRCE, ZEOF -> ZRINIT,
 ZFIN -> ZFIN. A ZRPOS from the receiver restarts the data at the position it asks for. A ZCAN from
 the receiver cancels the file under way ("CANCELLED name") and the files after it are not sent.
+With --sz it sends as a common ZModem batch sender does: all files in one session (the next ZFILE
+answers the ZRINIT after ZEOF), "name\0size mtime mode\0" file info, and ZFILE and ZDATA as 32-bit
+binary headers whose subpackets carry CRC-32.
 
-usage: defib.py [--link PATH] [--timeout SECONDS] [--hold SECONDS] [--stall BYTES] FILE...
+usage: defib.py [--link PATH] [--timeout SECONDS] [--hold SECONDS] [--stall BYTES] [--sz] FILE...
 Exit status 0 when every file was taken, 1 when one was skipped, cancelled or timed out.
 """
 import argparse, binascii, os, re, select, sys, time, tty
@@ -19,6 +22,7 @@ ZRQINIT, ZRINIT, ZACK, ZFILE, ZSKIP, ZFIN, ZRPOS, ZDATA, ZEOF, ZFERR, ZCAN = 0, 
 ZCRCE, ZCRCG, ZCRCQ, ZCRCW = 0x68, 0x69, 0x6a, 0x6b
 BLOCK, BLOCKS_PER_ACK = 1024, 10
 HEADER = re.compile(rb'\*\*\x18B([0-9a-f]{14})')
+SZ = False
 
 
 def crc16(data):
@@ -28,6 +32,13 @@ def crc16(data):
 def hex_header(kind, pos=0):
     body = bytes([kind]) + pos.to_bytes(4, 'little')
     return b'**\x18B' + (body + crc16(body).to_bytes(2, 'big')).hex().encode() + b'\r\n\x11'
+
+
+def data_header(kind, pos=0):
+    if not SZ:
+        return hex_header(kind, pos)
+    body = bytes([kind]) + pos.to_bytes(4, 'little')
+    return b'*\x18C' + escape(body + binascii.crc32(body).to_bytes(4, 'little'))
 
 
 def escape(data):
@@ -41,6 +52,8 @@ def escape(data):
 
 
 def subpacket(data, end):
+    if SZ:
+        return escape(data) + bytes([ZDLE, end]) + escape(binascii.crc32(bytes(data) + bytes([end])).to_bytes(4, 'little'))
     return escape(data) + bytes([ZDLE, end]) + escape(crc16(bytes(data) + bytes([end])).to_bytes(2, 'big'))
 
 
@@ -87,7 +100,7 @@ class Line:
 def send_data(line, data, pos, stall=None):
     """Sends data from pos in one ZDATA frame; gives the header that answers ZEOF or a ZRPOS. With
     stall, it goes silent once that many bytes are sent."""
-    line.send(hex_header(ZDATA, pos))
+    line.send(data_header(ZDATA, pos))
     count = 0
     while pos < len(data):
         if stall is not None and pos >= stall:
@@ -108,18 +121,19 @@ def send_data(line, data, pos, stall=None):
     return line.expect((ZRINIT, ZRPOS), hex_header(ZEOF, len(data)), 5.0)
 
 
-def upload(line, path, stall=None):
+def upload(line, path, stall=None, start=True, end=True):
     with open(path, 'rb') as f:
         data = f.read()
     name = os.path.basename(path)
-    got = line.expect((ZRINIT,), hex_header(ZRQINIT))
+    info = str(len(data)).encode() + (b' %o %o' % (int(os.path.getmtime(path)), 0o100644) if SZ else b'')
+    got = line.expect((ZRINIT,), hex_header(ZRQINIT)) if start else (ZRINIT, 0)
     if got[0] != ZCAN:
-        offer = hex_header(ZFILE) + subpacket(name.encode('ascii') + b'\0' + str(len(data)).encode() + b'\0', ZCRCW)
+        offer = data_header(ZFILE) + subpacket(name.encode('ascii') + b'\0' + info + b'\0', ZCRCW)
         got = line.expect((ZRPOS, ZSKIP, ZFERR), offer, 5.0)
     while got[0] == ZRPOS:
         got = send_data(line, data, got[1], stall)
     taken = got[0] == ZRINIT
-    if got[0] != ZCAN:
+    if got[0] != ZCAN and end:
         line.expect((ZFIN,), hex_header(ZFIN))
         line.send(b'OO')
     print('%s %s (%d bytes)' % ('SENT' if taken else 'CANCELLED' if got[0] == ZCAN else 'REFUSED', name, len(data)), flush=True)
@@ -132,8 +146,11 @@ def main():
     ap.add_argument('--timeout', type=float, default=60, help='seconds to wait for each answer')
     ap.add_argument('--hold', type=float, default=1, help='seconds to keep the line open at the end')
     ap.add_argument('--stall', type=int, help='go silent after this many bytes of the last file')
+    ap.add_argument('--sz', action='store_true', help='one batch session, file date and mode, 32-bit CRCs')
     ap.add_argument('files', nargs='+')
     args = ap.parse_args()
+    global SZ
+    SZ = args.sz
     master, slave = os.openpty()
     tty.setraw(slave)
     port = os.ttyname(slave)
@@ -144,8 +161,9 @@ def main():
     print('PORT %s' % port, flush=True)
     line, ok = Line(master, args.timeout), True
     try:
-        for path in args.files:
-            taken, cancelled = upload(line, path, args.stall if path == args.files[-1] else None)
+        for i, path in enumerate(args.files):
+            taken, cancelled = upload(line, path, args.stall if path == args.files[-1] else None,
+                                      not SZ or i == 0, not SZ or i == len(args.files) - 1)
             ok = taken and ok
             if cancelled:
                 break

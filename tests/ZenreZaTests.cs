@@ -44,6 +44,7 @@ namespace SolveRel.Tests
             Assert.StartsWith("FileName,FileSize,", csv[0]);
             Assert.StartsWith(Path.Combine(_out, "first.dat") + ",10240,", csv[1]);
             Assert.Equal(19, csv[1].Split(',').Length);
+            Assert.NotEqual(0.0, double.Parse(csv[1].Split(',')[5]));
             Assert.Contains("Writing 1024 bytes to file position 9216", File.ReadAllText(Path.Combine(_out, "first.dat.zollmodemlog")));
             Assert.True(File.Exists(Path.Combine(_out, "second.dat.zollmodemlog")));
         }
@@ -55,7 +56,7 @@ namespace SolveRel.Tests
             File.WriteAllText(Path.Combine(_out, "dup.dat"), "kept");
             string dup = StandIns.NewFile(_in, "dup.dat", 100), next = StandIns.NewFile(_in, "next.dat", 200), stalled = StandIns.NewFile(_in, "stalled.dat", 5000);
             var defib = StandIns.DefibWith("--timeout 90 --stall 2048", Port, dup, next, stalled);
-            var zenreza = StandIns.ZenreZa(string.Format("-c -x -p={0} -d={1}", Port, _out));
+            var zenreza = StandIns.ZenreZa(string.Format("-c -x -s -p={0} -d={1}", Port, _out));
             string summary = Path.Combine(_out, "RALBERENModemUploadSummaries.csv");
             for (DateTime end = DateTime.Now.AddSeconds(100); DateTime.Now < end && !(File.Exists(summary) && File.ReadAllLines(summary).Length > 2); )
                 System.Threading.Thread.Sleep(200);
@@ -68,6 +69,40 @@ namespace SolveRel.Tests
             Assert.StartsWith(Path.Combine(_out, "next.dat") + ",200,", rows[1]);
             Assert.StartsWith(Path.Combine(_out, "stalled.dat") + ",5000,", rows[2]);
             Assert.Equal("1", rows[2].Split(',')[7]);
+        }
+
+        /// <summary>A batch sender: both files in one session, file info with date and mode, 32-bit frames.</summary>
+        [Fact]
+        public void BatchSenderWithDatesAnd32BitFramesDeliversEveryFileCleanly()
+        {
+            string first = StandIns.NewFile(_in, "first.dat", 25000), second = StandIns.NewFile(_in, "second.dat", 3000);
+            var defib = StandIns.DefibWith("--timeout 10 --sz", Port, first, second);
+            var zenreza = StandIns.ZenreZa(string.Format("-c -x -p={0} -d={1}", Port, _out));
+            string sent = StandIns.Finish(defib);
+            zenreza.Kill();
+
+            Assert.Contains("SENT second.dat", sent);
+            Assert.Equal(File.ReadAllBytes(first), File.ReadAllBytes(Path.Combine(_out, "first.dat")));
+            Assert.Equal(File.ReadAllBytes(second), File.ReadAllBytes(Path.Combine(_out, "second.dat")));
+            string[] rows = File.ReadAllLines(Path.Combine(_out, "RALBERENModemUploadSummaries.csv"));
+            Assert.Equal(new[] { "0", "0" }, rows.Skip(1).Select(r => r.Split(',')[10]));
+        }
+
+        [Fact]
+        public void SerialDriverTakesAnyStopBitsAndKeepsItsPortWhenRunIsSetAgain()
+        {
+            var defib = StandIns.Defib(Port, StandIns.NewFile(_in, "x.dat", 10));
+            var driver = new SerialPortDriver { PortName = Port };
+            int received = 0;
+            driver.DataReceived += b => System.Threading.Interlocked.Increment(ref received);
+            driver.StopBits = 0f;
+            driver.BaudRate = 115200;
+            driver.Run = true;
+            driver.Run = true;
+            System.Threading.Thread.Sleep(1500);
+            driver.Close();
+            defib.Kill();
+            Assert.NotEqual(0, received);
         }
 
         [Fact]
@@ -133,12 +168,18 @@ namespace SolveRel.Tests
                 logger.LogString("ZRINIT sent");
                 logger.LogByte(ByteStreamLogger.TokenTag.ReceiveByte, 0x18);
             }
+            // A logger opened again on the file adds to it, and logs on after the clock is set back.
+            using (var again = new ByteStreamLogger(_out, "bytes.log"))
+            {
+                typeof(ByteStreamLogger).GetField("_CheckpointTime", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(again, DateTime.Now.AddHours(1));
+                again.LogString("ZFIN sent");
+            }
             var reader = new ByteStreamLogger(true);
             reader.ParseExistingLogfile(Path.Combine(_out, "bytes.log"), percent => true);
 
             Assert.Equal(new byte[] { 0x2A }, reader.ParsedSentBytes.Select(b => b.Value));
             Assert.Equal(new byte[] { 0x18 }, reader.ParsedReceivedBytes.Select(b => b.Value));
-            Assert.Equal("ZRINIT sent", reader.ParsedStrings.Single().Value);
+            Assert.Equal(new[] { "ZRINIT sent", "ZFIN sent" }, reader.ParsedStrings.Select(l => l.Value));
         }
 
         /// <summary>Splits the status pipe's bytes into (token, payload), leaving out heartbeats.</summary>

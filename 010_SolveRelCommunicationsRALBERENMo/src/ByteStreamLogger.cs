@@ -293,9 +293,9 @@ namespace SolveRel.Communications.RALBERENModem
             /// <datemodified>4/10/2012</datemodified>
             public override string ToString()
             {
-                // The test is in decimal, so bytes 32 through 176 print as characters and
-                // everything else prints as '.'.
-                bool byte_available_for_ascii = (this.Value > 31 && this.Value < 177) ? true : false;
+                // Printable ASCII, bytes 32 through 126, print as characters and everything else
+                // prints as '.'.
+                bool byte_available_for_ascii = (this.Value > 31 && this.Value < 127) ? true : false;
                 char ascii_char = byte_available_for_ascii ? Convert.ToChar(this.Value) : '.';
 
                 return String.Format("{0}   0x{1}   {2}",
@@ -642,8 +642,8 @@ namespace SolveRel.Communications.RALBERENModem
             // Open and add file header.
             _LogFile = new FileInfo(Path.Combine(_FilePath, _FileName));
 
-            // Both branches write the header. When an existing file is reopened, the header goes
-            // at its end, so one file can hold several header tokens.
+            // A new file starts with the header. An existing file is appended to, and gets the
+            // header only when it is empty, so the parser finds one header at its start.
             if (!_LogFile.Exists)
             {
                 _LogStream = _LogFile.OpenWrite();
@@ -657,7 +657,8 @@ namespace SolveRel.Communications.RALBERENModem
                 // appends instead.
                 _LogStream.Seek(0, SeekOrigin.End);
                 byte[] buffer = Encoding.ASCII.GetBytes(FILE_HEADER_TOKEN);
-                _LogStream.Write(buffer, 0, buffer.Length);
+                if (_LogStream.Length == 0)
+                    _LogStream.Write(buffer, 0, buffer.Length);
             }
         }
 
@@ -697,8 +698,8 @@ namespace SolveRel.Communications.RALBERENModem
             UInt16 dt;
 
             // Deltas from 65535 ms up would not fit in UInt16. For example, 70000 ms since the
-            // last checkpoint writes a new checkpoint and stores dt 0.
-            if (delta_time.TotalMilliseconds >= Convert.ToDouble(UInt16.MaxValue))
+            // last checkpoint writes a new checkpoint and stores dt 0. So does a clock set back.
+            if (delta_time.TotalMilliseconds >= Convert.ToDouble(UInt16.MaxValue) || delta_time.TotalMilliseconds < 0)
             {
                 WriteCheckpoint(now);
                 dt = 0;
@@ -738,7 +739,7 @@ namespace SolveRel.Communications.RALBERENModem
 
             // This is the same rollover rule as LogString. Both methods share _CheckpointTime, so
             // strings and bytes use one time base.
-            if (delta_time.TotalMilliseconds >= Convert.ToDouble(UInt16.MaxValue))
+            if (delta_time.TotalMilliseconds >= Convert.ToDouble(UInt16.MaxValue) || delta_time.TotalMilliseconds < 0)
             {
                 WriteCheckpoint(now);
                 dt = 0;

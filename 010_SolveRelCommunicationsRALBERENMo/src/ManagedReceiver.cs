@@ -175,6 +175,9 @@ namespace SolveRel.Communications.RALBERENModem
             if (!_FileTaken || receiver == null)
                 return;
             RALBERENModemReceiver.ReceiverState state = receiver.CurrentState;
+            // A further file offered in the same session (ZFILE after the file's ZEOF) ends it too.
+            if (state == RALBERENModemReceiver.ReceiverState.NegotiatingFileName)
+                _SessionEnded.Set();
             if (_SessionEnded.WaitOne(0) && state != RALBERENModemReceiver.ReceiverState.Idle && state != RALBERENModemReceiver.ReceiverState.Halted)
                 receiver.Run = false;
             else if (state != RALBERENModemReceiver.ReceiverState.Finishing)

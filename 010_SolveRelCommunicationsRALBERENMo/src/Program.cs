@@ -616,22 +616,22 @@ namespace SolveRel.Communications.RALBERENModem
                 {
                     _LogFileStream.Flush();
                     _LogFileStream.Close();
+                    _LogFileStream = null;
                 }
 
                 // With a registry log folder, the log takes the upload's file name in that folder.
                 // Otherwise it sits next to the received file, where CleanUpLogFiles later prunes
-                // it.
+                // it. The pipe and console still report the received file's path.
+                string logPath = path;
                 if ((_LogFileDirPath != null) && (_LogFileDirPath != ""))
                 {
                     string fileName = Path.GetFileName(path);
-                    // From here on, path holds the log-folder location, and that path is what the
-                    // pipe and console report as the file path.
-                    path = Path.Combine(_LogFileDirPath, fileName);
+                    logPath = Path.Combine(_LogFileDirPath, fileName);
                 }
 
                 // If a log with this name already exists it is not overwritten. The stream stays
                 // null, so this upload is not logged.
-                _LogFileInfo = new FileInfo(string.Format(FORMAT_UPLOAD_LOG_FILE_NAME, path));
+                _LogFileInfo = new FileInfo(string.Format(FORMAT_UPLOAD_LOG_FILE_NAME, logPath));
                 if (!_LogFileInfo.Exists)
                     _LogFileStream = _LogFileInfo.OpenWrite();
             }
@@ -726,13 +726,13 @@ namespace SolveRel.Communications.RALBERENModem
                 }
             }
 
-            // Silent mode skips the summary CSV as well as the console output, so no success row
-            // is written when -s is given.
-            if (_SilentMode)
-                return;
-
+            // Silent mode skips the console output; the success row is written as the cancel
+            // and timeout rows are.
             if (_DiagnosticMode && LogFlagIsSet(LogLevel.Summary))
                 WriteTransferReportFile(transfer_completed, ByteStreamDriver.ErrorCode.None, RALBERENModemReceiver.Error.NoError);
+
+            if (_SilentMode)
+                return;
 
             Console.WriteLine(string.Format("\r\nFile Receive Complete for {0}:", transfer_completed.FileName));
             Console.WriteLine(string.Format("  Size = {0} bytes", transfer_completed.FileSize));

@@ -740,7 +740,8 @@ namespace SolveRel.Communications.RALBERENModem
                     // ZFILE only opens negotiation; the name and size arrive in the following
                     // ZCRCW data block.
                     if (_CurrentState == ReceiverState.Initializing ||
-                        _CurrentState == ReceiverState.NegotiatingFileName)
+                        _CurrentState == ReceiverState.NegotiatingFileName ||
+                        _CurrentState == ReceiverState.Finishing)
                     {
                         SetState(ReceiverState.NegotiatingFileName);
                     }
@@ -884,9 +885,8 @@ namespace SolveRel.Communications.RALBERENModem
                         else
                         {
                             // Only a file opened by SetupFileReceive is closed and reported.
-                            // Completed is then set only if the expected size equals the received
-                            // count from the last stats update, and that count follows the
-                            // checkpoint rather than the current position.
+                            // The sender's end position matches the bytes written, so it becomes
+                            // the checkpoint; Completed is set if the expected size equals it.
                             if (_CurFileStream != null && _CurFileInfo != null)
                             {
                                 try
@@ -900,7 +900,11 @@ namespace SolveRel.Communications.RALBERENModem
                                     Log(String.Format("FATAL ERROR closing file {0}.  Aborting transfer.", _CurFileInfo.FullName));
                                     SetState(ReceiverState.Halted);
                                     SendZFError();
+                                    break;
                                 }
+
+                                _LastGoodFilePos = _CurFilePos;
+                                UpdateCurrentTransferStats(false);
 
                                 // Update the Transfer.
                                 if (_CurrentTransfer.FileSize == _CurrentTransfer.ReceivedByteCount)
@@ -1001,14 +1005,16 @@ namespace SolveRel.Communications.RALBERENModem
                 {
                     // Only the end-of-frame block (ZCRCE) may be shorter than 1024 bytes. A short
                     // ZCRCG or ZCRCQ is handled as a bad block; DataBlockError moves the state to
-                    // FlushAndReposition, so the switch below does not write it.
+                    // FlushAndReposition, so the switch below does not write it, nor is it counted
+                    // as good.
                     if (block.Data.Length != DEFIB_PACKET_DATA_SIZE)
                     {
                         Log(String.Format("Rejected data block which passed CRC but is not {0} long.  Block length = {1}", DEFIB_PACKET_DATA_SIZE, block.Data.Length));
                         DataBlockError(block);
                     }
                 }
-                _GoodDataBlockCounter++;
+                if (_CurrentState == ReceiverState.ReceivingFileData)
+                    _GoodDataBlockCounter++;
             }
 
             switch ((ZModemParser.FrameEndType)block.Type)
@@ -1447,9 +1453,9 @@ namespace SolveRel.Communications.RALBERENModem
 
             if (transfile_size.Length > 0)
             {
-                // The field must be digits only. Any other text, or a value above uint.MaxValue,
-                // makes uint.Parse throw out of DataBlockReceived.
-                _ExpectedFileSize = uint.Parse(transfile_size);
+                // The size is the field's first word; a sender may follow it with the date and
+                // mode, separated by spaces.
+                _ExpectedFileSize = uint.Parse(transfile_size.Split(' ')[0]);
             }
 
             // Sizes above int.MaxValue make Convert.ToInt32 throw OverflowException.

@@ -94,9 +94,9 @@ namespace SolveRel.Communications.RALBERENModem
                     {
                         if (this._Port.IsOpen)
                         {
-                            // An already open port is rebuilt from the cached settings and a new
-                            // notifier thread is started. _Reopen is not set here, so ResetPort
-                            // leaves the new port closed.
+                            // An already open port is rebuilt from the cached settings, opened
+                            // again, and a new notifier thread is started.
+                            this._Reopen = true;
                             this.ResetPort();
                             this.ResetReadNotifierThread();
                         }
@@ -247,11 +247,11 @@ namespace SolveRel.Communications.RALBERENModem
             }
             set
             {
-                // Values round into bands: up to 0.9 gives None, up to 1.4 gives One, up to 1.9
-                // gives OnePointFive, and above 1.9 gives Two. For example, 1.5 maps to
+                // Values round into bands: up to 1.4 gives One, since SerialPort refuses None, up
+                // to 1.9 gives OnePointFive, and above 1.9 gives Two. For example, 1.5 maps to
                 // OnePointFive.
                 if (value <= .9f)
-                    this.SetStopBits(System.IO.Ports.StopBits.None);
+                    this.SetStopBits(System.IO.Ports.StopBits.One);
                 else if (value > .9f && value <= 1.4f)
                     this.SetStopBits(System.IO.Ports.StopBits.One);
                 else if (value > 1.4f && value <= 1.9f)
@@ -259,7 +259,7 @@ namespace SolveRel.Communications.RALBERENModem
                 else if (value > 1.9f)
                     this.SetStopBits(System.IO.Ports.StopBits.Two);
                 else
-                    this.SetStopBits(System.IO.Ports.StopBits.None);
+                    this.SetStopBits(System.IO.Ports.StopBits.One);
             }
 
         }  // Property StopBits
@@ -398,9 +398,10 @@ namespace SolveRel.Communications.RALBERENModem
                             return;
 
                         Tempbuf = new byte[q];
-                        // The return value of Read is not checked. If fewer than q bytes arrive,
-                        // the tail of Tempbuf stays zero and is delivered as data.
-                        this._Port.Read(Tempbuf, 0, q);
+                        // Read may give fewer than q bytes; only those are delivered.
+                        int read = this._Port.Read(Tempbuf, 0, q);
+                        if (read < q)
+                            Array.Resize(ref Tempbuf, read);
                     }
 
                     //  Put the bytes to be processed into the buffer cache.

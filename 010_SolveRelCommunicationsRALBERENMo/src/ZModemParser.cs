@@ -218,8 +218,9 @@ namespace SolveRel.Communications.RALBERENModem
 			_FrameEndWorkingEscapedByte = false;
 			_HeaderWorkingEscapedByte = false;
 
-			// Save the header flavor, if present...
-			_MostRecentHeaderFlavor = _CurrentHeaderFlavor;
+			// Save the header flavor, if present, so every data subpacket after a header keeps it...
+			if (_CurrentHeaderFlavor != Constants.None)
+				_MostRecentHeaderFlavor = _CurrentHeaderFlavor;
 
 			// Reset our rolling parse states...
 			_CurrentHeaderParseState = HeaderParseState.NoHeader;

@@ -56,6 +56,18 @@ namespace SolveRel.Tests
         }
 
         [Fact]
+        public void ClosingTheWindowReleasesTheCaseFiles()
+        {
+            string file = CaseFile("closed.case");
+            using (var form = new CaseEntryForm(new List<string> { file }))
+            {
+                form.Show();
+                form.Close();
+            }
+            File.Open(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
+        }
+
+        [Fact]
         public void GridShowsTheCaseEditStyle()
         {
             new AppSettings().SetIsLocked(true);

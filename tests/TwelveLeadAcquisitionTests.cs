@@ -102,6 +102,16 @@ namespace SolveRel.Tests
         }
 
         [Fact]
+        public void ReportWhoseFileIsGoneFailsInsteadOfWaitingForIt()
+        {
+            var create = typeof(Control12LeadSubmission).GetMethod("CreateTwelveLeadInfo", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            var gone = new TwelveLeadFile { FilePath = Path.Combine(_out, "gone.dat"), Device = DefibType.XSeries };
+            var control = new Control12LeadSubmission();
+            var call = System.Threading.Tasks.Task.Run(() => create.Invoke(control, new object[] { gone }));
+            Assert.ThrowsAny<Exception>(() => call.Wait(5000));
+        }
+
+        [Fact]
         public void BluetoothTransferWithoutAPortFails()
         {
             var transfer = new BluetoothTransfer { Port = 95, Baud = 115200 };

@@ -726,7 +726,7 @@ public sealed partial class AppSettings
     /// </summary>
     public List<string> GetRecentFiles()
     {
-        string file = Path.Combine(GetTempDirectory(), "recentCaseNumbers.xml");
+        string file = Path.Combine(GetRecordsDirectory(), "recentCaseNumbers.xml");
         if (File.Exists(file))
         {
             string xml = File.ReadAllText(file);
@@ -750,7 +750,7 @@ public sealed partial class AppSettings
     /// </summary>
     public void SetRecentFiles(List<string> value)
     {
-        string file = Path.Combine(GetTempDirectory(), "recentCaseNumbers.xml");
+        string file = Path.Combine(GetRecordsDirectory(), "recentCaseNumbers.xml");
         string data = SerializationUtils<List<string>>.ToXml(value);
         File.WriteAllText(file, data);
     }

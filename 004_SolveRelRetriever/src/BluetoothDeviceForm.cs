@@ -32,7 +32,7 @@ public sealed class BluetoothDeviceForm : Form
     {
         InitializeComponent();
 
-        ilog = LogManager.GetLogger(typeof(SettingsForm));
+        ilog = LogManager.GetLogger(typeof(BluetoothDeviceForm));
         ilogInfo = LogManager.GetLogger("Info");
         // Discovery length passed to Bluetooth.Discover; callers may change it with
         // SetDiscoveryTimeout before the dialog is shown.

@@ -49,12 +49,14 @@ public sealed class BluetoothTransferSession : ErrorNotifier
 			// Cancelling the dialog signals completion without showing an error.
 			if (form.ShowDialog() != System.Windows.Forms.DialogResult.OK)
 			{
+				form.Dispose();
 				OnCompleted();
 				bTRESULT = BTRESULT.NOT_CONNECTED;
 			}
 			else
 			{
 				this.device = form.GetSelectedDevice();
+				form.Dispose();
 				ErrorNotifier.Log.Debug(string.Format(Resources.SelectedDevice, this.device.Name));
 				OnMessage(string.Format(Resources.SelectedDevice, this.device.Name));
 				bTRESULT = BTRESULT.SUCCESS;
@@ -155,6 +157,7 @@ public sealed class BluetoothTransferSession : ErrorNotifier
 			}
 			string message2 = string.Format(Resources.BluetoothRemovePortForX, this.device.Name);
 			OnMessage(message2);
+			BluetoothSDK.Bluetooth.RemoveSerialPort(this.device.Address);
 			this.device = null;
 		}
 	}

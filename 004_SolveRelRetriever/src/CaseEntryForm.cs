@@ -52,6 +52,11 @@ public sealed class CaseEntryForm : Form
         {
             _container.Dispose();
         }
+        // The case files stay locked while the form is open, however it closes.
+        if (disposing && m_openFiles != null)
+        {
+            m_openFiles.ForEach(CloseFileReadOnly);
+        }
         base.Dispose(disposing);
     }
 
@@ -509,9 +514,8 @@ public sealed class CaseEntryForm : Form
         }
         else
         {
-            // Column 2 is only the first editable column when there is no Discard column; with it,
-            // 2 lands on Time, so wrapping rows assumes the grid layout set up in ConfigureView.
-            cell.ColumnNumber = 2;
+            // Wrapping goes to the first editable column, as OnLoad starts the cursor there.
+            cell.ColumnNumber = (m_configuration.DiscardCaseValue()) ? 3 : 2;
             // Moving past the last row leaves it to the grid to handle an out-of-range row index.
             cell.RowNumber = m_dataGrid.CurrentRowIndex + 1;
         }

@@ -104,26 +104,16 @@ public class ErrorNotifier
 	}
 	protected virtual void OnCompleted()
 	{
-		// Reads the field twice, so a remove on another thread between the check and the call can
-		// leave it null.
-		if (this.completedHandler != null)
-		{
-			this.completedHandler(this);
-		}
+		// Reads the field once, so a remove on another thread cannot leave it null at the call.
+		this.completedHandler?.Invoke(this);
 	}
 	protected virtual void OnMessage(string message)
 	{
-		if (this.messageHandler != null)
-		{
-			this.messageHandler(message);
-		}
+		this.messageHandler?.Invoke(message);
 	}
 	protected virtual void OnProgress(int progress)
 	{
-		if (this.progressHandler != null)
-		{
-			this.progressHandler(progress);
-		}
+		this.progressHandler?.Invoke(progress);
 	}
 	/// <summary>
 	/// Logs without an exception, then goes through ShowError with null so the error is not logged

@@ -1246,6 +1246,7 @@ public sealed class SettingsForm : Form
 		{
 			destinationTextBox.Text = dialog.SelectedPath;
 		}
+		dialog.Dispose();
 
 	}
 
@@ -1262,6 +1263,7 @@ public sealed class SettingsForm : Form
 			// The list changes only when the editor closes with OK.
 			recipientList = dlg.GetList();
 		}
+		dlg.Dispose();
 	}
 
 	private void requireCryptPasswordCheckBox_CheckedChanged(object sender, EventArgs e)
@@ -1793,7 +1795,7 @@ public sealed class SettingsForm : Form
 	/// <param name="e"></param>
 	private void testSuggestionButton_Click(object sender, EventArgs e)
 	{
-		if (MessageBox.Show(Resources.FlashCardAutoDetectionRequirements, Application.ProductName) == DialogResult.OK)
+		if (MessageBox.Show(Resources.FlashCardAutoDetectionRequirements, Application.ProductName, MessageBoxButtons.OKCancel) == DialogResult.OK)
 		{
 			int windowSize = ((IFlashTransfer)new FlashTransfer()).SuggestedMemoryWindow;
 			// A suggested window of 0 is treated as a failed detection, and the text box is left

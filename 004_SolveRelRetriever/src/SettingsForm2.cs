@@ -57,6 +57,7 @@ public sealed class SettingsForm2 : Form
 	{
 		HelpForm helpForm = new HelpForm();
 		helpForm.ShowDialog();
+		helpForm.Dispose();
 	}
 	private void ApplyButton_Click(object sender, EventArgs e)
 	{

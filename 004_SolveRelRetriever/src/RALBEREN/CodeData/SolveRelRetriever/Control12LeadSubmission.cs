@@ -411,9 +411,9 @@ namespace RALBEREN.CodeData.SolveRelRetriever
             }
 
             bool isFileReady = false;
-            // Retries every second until the file can be opened for reading, because a downloader
-            // may still be writing it when the new-file event arrives. There is no retry limit, so
-            // a file that can never be opened keeps this thread here.
+            // Retries every second while the file cannot be shared for reading, because a
+            // downloader may still be writing it when the new-file event arrives. A missing file
+            // or any other failure goes to the caller.
             while (!isFileReady)
             {
                 try
@@ -423,7 +423,7 @@ namespace RALBEREN.CodeData.SolveRelRetriever
                         isFileReady = true;
                     }
                 }
-                catch (Exception)
+                catch (IOException ex) when (!(ex is FileNotFoundException) && !(ex is DirectoryNotFoundException))
                 {
                     isFileReady = false;
                     Thread.Sleep(1000);

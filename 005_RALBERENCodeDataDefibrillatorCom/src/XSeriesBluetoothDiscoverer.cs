@@ -96,8 +96,11 @@ namespace RALBEREN.CodeData.Defibrillator.Communications.Discovery
             {
             } while (startTime.AddMilliseconds(searchDuration) > DateTime.Now);
 
-            // Returns the list as filled so far, not a copy.
-            return discoveredDevices;
+            // Returns a copy of the list as filled so far, since late events still add to it.
+            lock (discoveredDevices)
+            {
+                return discoveredDevices.ToList();
+            }
         }
 
         /// <summary>
@@ -107,14 +110,18 @@ namespace RALBEREN.CodeData.Defibrillator.Communications.Discovery
         /// <returns>List of available devices.</returns>
         public async Task<IEnumerable<DeviceInfo>> DiscoverAsync(int searchDuration = 15000)
         {
-            // Discover reads this flag to choose how it starts discovery.
+            // Discover reads this flag to choose how it starts discovery; it is cleared even when
+            // Discover throws.
             isAsyncDiscovery = true;
 
-            var devices = await Task.Run(() => Discover(searchDuration)).ConfigureAwait(false);
-
-            isAsyncDiscovery = false;
-
-            return devices;
+            try
+            {
+                return await Task.Run(() => Discover(searchDuration)).ConfigureAwait(false);
+            }
+            finally
+            {
+                isAsyncDiscovery = false;
+            }
         }
 
         private void OnDevicesDiscovered(object sender, DiscoverDevicesEventArgs args)

@@ -88,7 +88,7 @@ namespace SolveRel.Tests
         {
             Environment.SetEnvironmentVariable("BLUETOOTH_DEVICES", "RALBEREN A=00:12:34:56:78:01;RALBEREN B=00:12:34:56:78:02");
             var session = new BluetoothTransferSession(log4net.LogManager.GetLogger("test"));
-            Assert.Equal(1, Ui.Answering<BluetoothDeviceForm>(() => Assert.Equal(BluetoothSDK.BTRESULT.SUCCESS, session.Connect()), f =>
+            Assert.Equal(1, Ui.Answering<BluetoothDeviceForm>(() => Assert.Equal(BluetoothSDK.BTRESULT.BTE_OK, session.Connect()), f =>
             {
                 var list = Ui.Field<ListBox>(f, "lstDevices");
                 var ready = new Timer { Interval = 50 };
@@ -104,7 +104,7 @@ namespace SolveRel.Tests
             }));
             byte[] address = { 0x00, 0x12, 0x34, 0x56, 0x78, 0x01 };
             var device = new BluetoothSDK.Bluetooth.BTDEVICE();
-            Assert.Equal(BluetoothSDK.BTRESULT.SUCCESS, BluetoothSDK.Bluetooth.GetDevice(address, device));
+            Assert.Equal(BluetoothSDK.BTRESULT.BTE_OK, BluetoothSDK.Bluetooth.GetDevice(address, device));
             Assert.True(device.Connected);
             session.Disconnect();
             BluetoothSDK.Bluetooth.GetDevice(address, device);

@@ -146,22 +146,22 @@ namespace SolveRel.Tests
         {
             Environment.SetEnvironmentVariable("BLUETOOTH_DEVICES", "RALBEREN E Series=00:12:34:56:78:9A;Phone=01:02:03:04:05:06");
             Environment.SetEnvironmentVariable("BLUETOOTH_PORT", "12");
-            Assert.Equal(BTRESULT.SUCCESS, Bluetooth.Discover(1));
+            Assert.Equal(BTRESULT.BTE_OK, Bluetooth.DeviceDiscovery(1));
             var device = new Bluetooth.BTDEVICE();
             var found = new StringBuilder();
-            for (var result = Bluetooth.GetFirstDevice(device); result == BTRESULT.SUCCESS; result = Bluetooth.GetNextDevice(device))
+            for (var result = Bluetooth.GetFirstDevice(device); result == BTRESULT.BTE_OK; result = Bluetooth.GetNextDevice(device))
                 found.Append(device.Name + "=" + Bluetooth.BTADDR2STR(device.Address) + ";");
             Assert.Equal("RALBEREN E Series=00:12:34:56:78:9A;Phone=01:02:03:04:05:06;", found.ToString());
 
             byte[] address = { 0x00, 0x12, 0x34, 0x56, 0x78, 0x9A };
-            Assert.Equal(BTRESULT.SUCCESS, Bluetooth.QueryCapability(BTCAPABILITY.BT_PAIR_DEVICE));
-            Assert.Equal(BTRESULT.SUCCESS, Bluetooth.PairDevice(address, "any"));
+            Assert.Equal(BTRESULT.BTE_OK, Bluetooth.QueryCapability(BTCAPABILITY.BTCAP_SUPPORTS_PAIRING));
+            Assert.Equal(BTRESULT.BTE_OK, Bluetooth.PairDevice(address, "any"));
             var port = new StringBuilder(6);
-            Assert.Equal(BTRESULT.SUCCESS, Bluetooth.CreateSerialPort(address, port));
+            Assert.Equal(BTRESULT.BTE_OK, Bluetooth.CreateSerialPort(address, port));
             Assert.Equal("COM12", port.ToString());
-            Assert.Equal(BTRESULT.SUCCESS, Bluetooth.GetDevice(address, device));
+            Assert.Equal(BTRESULT.BTE_OK, Bluetooth.GetDevice(address, device));
             Assert.True(device.Paired && device.Connected);
-            Assert.Equal(BTRESULT.NO_DEVICES_FOUND, Bluetooth.CreateSerialPort(new byte[6], port));
+            Assert.Equal(BTRESULT.BTE_DEVICE_NOT_FOUND, Bluetooth.CreateSerialPort(new byte[6], port));
         }
     }
 }

@@ -34,7 +34,7 @@ public sealed class BluetoothDeviceForm : Form
 
         ilog = LogManager.GetLogger(typeof(BluetoothDeviceForm));
         ilogInfo = LogManager.GetLogger("Info");
-        // Discovery length passed to Bluetooth.Discover; callers may change it with
+        // Discovery length passed to Bluetooth.DeviceDiscovery; callers may change it with
         // SetDiscoveryTimeout before the dialog is shown.
         discoveryDuration = 15;
     }
@@ -252,7 +252,7 @@ public sealed class BluetoothDeviceForm : Form
             // flag.
             Task.Factory.StartNew(() =>
             {
-                result = Bluetooth.Discover(discoveryDuration);
+                result = Bluetooth.DeviceDiscovery(discoveryDuration);
                 bFinishedDevicePolling = true;
             });
             while (bFinishedDevicePolling == false && closeSelectDialog == false)

@@ -13,43 +13,43 @@ public sealed class BluetoothResultMessages
 	{
 		switch (result)
 		{
-		case BTRESULT.ADAPTER_NOT_FOUND:
+		case BTRESULT.BTE_ADAPTER_NOT_FOUND:
 			return Resources.AdapterNotFound;
-		case BTRESULT.ALREADY_CONNECTED:
+		case BTRESULT.BTE_ALREADY_CONNECTED:
 			return Resources.AlreadyConnected;
-		case BTRESULT.INITIALIZED_ERROR:
+		case BTRESULT.BTE_ALREADY_INITIALIZED:
 			return Resources.AlreadyInitialized;
-		case BTRESULT.ALREADY_PAIRED:
+		case BTRESULT.BTE_ALREADY_PAIRED:
 			return Resources.AlreadyPaired;
-		case BTRESULT.BT_UNAVAILABLE:
+		case BTRESULT.BTE_BLUETOOTH_UNAVAILABLE:
 			return Resources.BluetoothUnavailable;
-		case BTRESULT.CONFIGURATION_NOT_FOUND:
+		case BTRESULT.BTE_CONFIG_NOT_FOUND:
 			return Resources.ConfigurationNotFound;
-		case BTRESULT.CONNECTION_REJECTED:
+		case BTRESULT.BTE_CONNECTION_REJECTED:
 			return Resources.ConnectionRejected;
-		case BTRESULT.NO_DEVICES_FOUND:
+		case BTRESULT.BTE_DEVICE_NOT_FOUND:
 			return Resources.DeviceNotFound;
-		case BTRESULT.OPERATION_FAILED:
+		case BTRESULT.BTE_FAIL:
 			return Resources.OperationFailed;
-		case BTRESULT.INSUFFICIENT_MEMORY:
+		case BTRESULT.BTE_INSUFFICIENT_MEMORY:
 			return Resources.InsufficientMemory;
-		case BTRESULT.INVALID_ARGUMENT:
+		case BTRESULT.BTE_INVALID_ARGUMENT:
 			return Resources.InvalidArgument;
-		case BTRESULT.ALL_SERIAL_PORTS_OPEN:
+		case BTRESULT.BTE_NO_EMPTY_PORT:
 			return Resources.NoEmptyPort;
-		case BTRESULT.NOT_CONNECTED:
+		case BTRESULT.BTE_NOT_CONNECTED:
 			return Resources.NotConnected;
-		case BTRESULT.UNINITIALIZED:
+		case BTRESULT.BTE_NOT_INITIALIZED:
 			return Resources.NotInitialized;
-		case BTRESULT.NOT_SUPPORTED:
+		case BTRESULT.BTE_NOT_SUPPORTED:
 			return Resources.OperationNotSupported;
-		case BTRESULT.SUCCESS:
+		case BTRESULT.BTE_OK:
 			return Resources.Ok;
-		case BTRESULT.AUTHENTICATION_FAILED:
+		case BTRESULT.BTE_SECURITY_FAILED:
 			return Resources.SecurityFailed;
-		case BTRESULT.SERVICE_NOT_FOUND:
+		case BTRESULT.BTE_SERVICE_NOT_FOUND:
 			return Resources.ServiceNotFound;
-		case BTRESULT.TIMEOUT:
+		case BTRESULT.BTE_TIMEOUT:
 			return Resources.OperationTimedOut;
 		}
 		// Any code not listed, including values added to the enum later, falls back to a generic

@@ -38,7 +38,7 @@ public sealed class BluetoothTransferSession : ErrorNotifier
 		BTRESULT bTRESULT;
 		try
 		{
-			this.canPair = (BluetoothSDK.Bluetooth.QueryCapability(BTCAPABILITY.BT_PAIR_DEVICE) == BTRESULT.SUCCESS);
+			this.canPair = (BluetoothSDK.Bluetooth.QueryCapability(BTCAPABILITY.BTCAP_SUPPORTS_PAIRING) == BTRESULT.BTE_OK);
 			OnMessage(string.Format(StringLookup.Get(-2115044872), this.canPair.ToString()));
 			// Discovery timeout is 15 when pairing is supported and 20 otherwise.
 			int timeout = this.canPair ? 15 : 20;
@@ -51,7 +51,7 @@ public sealed class BluetoothTransferSession : ErrorNotifier
 			{
 				form.Dispose();
 				OnCompleted();
-				bTRESULT = BTRESULT.NOT_CONNECTED;
+				bTRESULT = BTRESULT.BTE_NOT_CONNECTED;
 			}
 			else
 			{
@@ -59,7 +59,7 @@ public sealed class BluetoothTransferSession : ErrorNotifier
 				form.Dispose();
 				ErrorNotifier.Log.Debug(string.Format(Resources.SelectedDevice, this.device.Name));
 				OnMessage(string.Format(Resources.SelectedDevice, this.device.Name));
-				bTRESULT = BTRESULT.SUCCESS;
+				bTRESULT = BTRESULT.BTE_OK;
 				// Without pairing capability the result stays SUCCESS and the port is created
 				// directly.
 				if (this.canPair)
@@ -69,14 +69,14 @@ public sealed class BluetoothTransferSession : ErrorNotifier
 					OnMessage(string.Format(Resources.BluetoothPairDevice, this.device.Name, bTRESULT.ToString()));
 					ErrorNotifier.Log.Debug(string.Format(StringLookup.Get(-2115045116), bTRESULT.ToString()));
 				}
-				if (bTRESULT == BTRESULT.SUCCESS)
+				if (bTRESULT == BTRESULT.BTE_OK)
 				{
 					// Buffer for the port name returned by CreateSerialPort.
 					StringBuilder stringBuilder = new StringBuilder(6);
 					ErrorNotifier.Log.Debug(StringLookup.Get(-2115045165));
 					bTRESULT = BluetoothSDK.Bluetooth.CreateSerialPort(this.device.Address, stringBuilder);
 					ErrorNotifier.Log.Debug(string.Format(StringLookup.Get(-2115045126), bTRESULT.ToString()));
-					if (bTRESULT == BTRESULT.SUCCESS)
+					if (bTRESULT == BTRESULT.BTE_OK)
 					{
 						OnMessage(string.Format(Resources.BluetoothCreateSerialPortXYZ, this.device.Name, stringBuilder, bTRESULT.ToString()));
 						string s = stringBuilder.ToString();
@@ -104,7 +104,7 @@ public sealed class BluetoothTransferSession : ErrorNotifier
 		catch (Exception ex)
 		{
 			ShowError(Resources.BluetoothConnectError, ex);
-			bTRESULT = BTRESULT.OPERATION_FAILED;
+			bTRESULT = BTRESULT.BTE_FAIL;
 		}
 		return bTRESULT;
 	}
@@ -115,7 +115,7 @@ public sealed class BluetoothTransferSession : ErrorNotifier
 	public string ReadFile()
 	{
 		// A failed connect has already reported its error, so only null comes back here.
-		if (this.Connect() == BTRESULT.SUCCESS)
+		if (this.Connect() == BTRESULT.BTE_OK)
 		{
 			try
 			{

@@ -3,19 +3,18 @@ using System.Text;
 
 namespace BluetoothSDK {
  /// <summary>
- /// Magic numbers for TR61CapabilityQuery
+ /// Magic numbers for QueryCapability
  /// </summary>
  public enum BTCAPABILITY {
   /// <summary>
   /// These are bit values passed unchanged to QueryCapability. Keep them as distinct single bits.
   /// </summary>
   BTCAP_MULTIPLE_CONNECTIONS = 0x00000001,
-  BTCAP_SUPPORTS_PAIRING = 0x00000002,
-  BT_PAIR_DEVICE = BTCAP_SUPPORTS_PAIRING
+  BTCAP_SUPPORTS_PAIRING = 0x00000002
  }
 
  /// <summary>
- /// Magic numbers for TR61ParameterQuery
+ /// Magic numbers for GetParameter and SetParameter
  /// </summary>
  public enum BTPARAMETER {
   /// <summary>
@@ -58,27 +57,7 @@ namespace BluetoothSDK {
   BTE_SECURITY_FAILED = 16,
   BTE_ALREADY_CONNECTED = 17,
   BTE_NOT_CONNECTED = 18,
-  BTE_NO_EMPTY_PORT = 19,
-  // The names the Retriever uses for the same results.
-  SUCCESS = BTE_OK,
-  OPERATION_FAILED = BTE_FAIL,
-  INVALID_ARGUMENT = BTE_INVALID_ARGUMENT,
-  INSUFFICIENT_MEMORY = BTE_INSUFFICIENT_MEMORY,
-  NOT_SUPPORTED = BTE_NOT_SUPPORTED,
-  TIMEOUT = BTE_TIMEOUT,
-  UNINITIALIZED = BTE_NOT_INITIALIZED,
-  INITIALIZED_ERROR = BTE_ALREADY_INITIALIZED,
-  CONFIGURATION_NOT_FOUND = BTE_CONFIG_NOT_FOUND,
-  ADAPTER_NOT_FOUND = BTE_ADAPTER_NOT_FOUND,
-  BT_UNAVAILABLE = BTE_BLUETOOTH_UNAVAILABLE,
-  NO_DEVICES_FOUND = BTE_DEVICE_NOT_FOUND,
-  ALREADY_PAIRED = BTE_ALREADY_PAIRED,
-  SERVICE_NOT_FOUND = BTE_SERVICE_NOT_FOUND,
-  CONNECTION_REJECTED = BTE_CONNECTION_REJECTED,
-  AUTHENTICATION_FAILED = BTE_SECURITY_FAILED,
-  ALREADY_CONNECTED = BTE_ALREADY_CONNECTED,
-  NOT_CONNECTED = BTE_NOT_CONNECTED,
-  ALL_SERIAL_PORTS_OPEN = BTE_NO_EMPTY_PORT
+  BTE_NO_EMPTY_PORT = 19
  }
 
  /// <summary>
@@ -157,7 +136,7 @@ namespace BluetoothSDK {
   /// 
   /// HKEY_LOCAL_MACHINE\Software\Microsoft\Bluetooth
   /// 
-  /// Detailed value field structure is specified for each TR61ParameterQuery flag.
+  /// Detailed value field structure is specified for each BTPARAMETER value.
   /// </remarks>
   [DllImport("BluetoothManager.dll", EntryPoint="GetParameter", SetLastError=true)]
   public static extern BTRESULT GetParameter(BTPARAMETER nParam, ref uint lpValue, ref uint lpcbValue);
@@ -172,7 +151,7 @@ namespace BluetoothSDK {
   /// 
   /// HKEY_LOCAL_MACHINE\Software\Microsoft\Bluetooth
   /// 
-  /// Detailed value field structure is specified for each TR61ParameterQuery flag.
+  /// Detailed value field structure is specified for each BTPARAMETER value.
   /// </remarks>
   [DllImport("BluetoothManager.dll", EntryPoint="SetParameter", SetLastError=true)]
   public static extern BTRESULT SetParameter(BTPARAMETER nParam, ref uint lpValue, uint cbValue);
@@ -204,8 +183,6 @@ namespace BluetoothSDK {
   /// </remarks>
   [DllImport("BluetoothManager.dll", EntryPoint="DeviceDiscovery", SetLastError=true)]
   public static extern BTRESULT DeviceDiscovery(int nTimeout);
-  [DllImport("BluetoothManager.dll", EntryPoint="DeviceDiscovery", SetLastError=true)]
-  public static extern BTRESULT Discover(int nTimeout);
 
   /// <summary>
   /// The GetFirstDevice function retrieves the first radio in the device table.
@@ -214,9 +191,9 @@ namespace BluetoothSDK {
   /// The GetFirstDevice must be called before calling GetNextDevice function
   /// after a discovery operation.
   /// 
-  /// The caller uses BTM_BD_ADDR in TR61BTDEVICE structure for pairing and other
+  /// The caller uses the Address in the BTDEVICE structure for pairing and other
   /// Bluetooth operations. In this case, after pairing, the Paired variable in
-  /// the TR61BTDEVICE structure gets set to TRUE.
+  /// the BTDEVICE structure gets set to TRUE.
   /// </remarks>
   [DllImport("BluetoothManager.dll", EntryPoint="GetFirstDevice", SetLastError=true)]
   public static extern BTRESULT GetFirstDevice([In, Out] BTDEVICE lpDevice);
@@ -229,9 +206,9 @@ namespace BluetoothSDK {
   /// This function must be called after calling GetFirstDevice. When it is called,
   /// the next Bluetooth radio is updated in the radio table.
   /// 
-  /// The caller uses BTM_BD_ADDR in TR61BTDEVICE structure for pairing and other 
+  /// The caller uses the Address in the BTDEVICE structure for pairing and other 
   /// Bluetooth operations. In such a case, after pairing, the Paired variable in the 
-  /// TR61BTDEVICE structure gets set to TRUE.
+  /// BTDEVICE structure gets set to TRUE.
   /// </remarks>
   [DllImport("BluetoothManager.dll", EntryPoint="GetNextDevice", SetLastError=true)]
   public static extern BTRESULT GetNextDevice([In, Out] BTDEVICE lpDevice);
@@ -327,7 +304,7 @@ namespace BluetoothSDK {
   }
 
   /// <summary>
-  /// BTDEVCLASS2STR converts BTMDEVCLASS into string
+  /// BTDEVCLASS2STR converts a BTDEVICE DeviceClass into string
   /// </summary>
   public static string BTDEVCLASS2STR(
    byte[] bdcDevClass){
@@ -344,7 +321,7 @@ namespace BluetoothSDK {
   /// </summary>
   /// <remarks>
   /// 
-  /// Of no special interest to the Bluetooth client are the BTM_DEVCLASS
+  /// Of no special interest to the Bluetooth client are the DeviceClass
   /// variable, the Connected variable, and the Paired variable.
   /// 
   /// The BTDEVICE structure will be 2-byte aligned.

@@ -8,31 +8,12 @@ namespace SolveRel.CodeData.Interop.SELDEZAReceiver {
         #region private methods
         /// <summary>
         /// Called lazily on the first add and again after the last sink is removed. The connection
-        /// point is looked up by the interface id built from these bytes.
+        /// point is looked up by the id of _IReceiverEvents.
         /// </summary>
         private void Init() {
-            IConnectionPoint tmp = null;
+            Guid g = typeof(_IReceiverEvents).GUID;
 
-            Guid g = new Guid(new byte[] {
-                    0x78,
-                    0xd5,
-                    0x1d,
-                    0xe1,
-                    0xe7,
-                    0x2a,
-                    0x3c,
-                    0x4B,
-                    0x8a,
-                    0x07,
-                    0x58,
-                    0xd8,
-                    0xd0,
-                    0x53,
-                    0xac,
-                    0x66});
-
-            ((IConnectionPointContainer)m_wkConnectionPointContainer.Target).FindConnectionPoint(ref g, out tmp);
-            m_ConnectionPoint = (IConnectionPoint)tmp;
+            ((IConnectionPointContainer)m_wkConnectionPointContainer.Target).FindConnectionPoint(ref g, out m_ConnectionPoint);
             // A new list is created here, so sinks from an earlier connection point are never
             // reused.
             m_aEventSinkHelpers = new ArrayList();
@@ -84,7 +65,7 @@ namespace SolveRel.CodeData.Interop.SELDEZAReceiver {
                         _IReceiverEvents_SinkHelper sinkHelper = (_IReceiverEvents_SinkHelper)m_aEventSinkHelpers[index];
                         // Delegates compare equal when target and method match, so a fresh
                         // delegate for the same method removes an earlier one.
-                        if (sinkHelper.m_ErrorDelegate != null && bool.Parse(sinkHelper.m_ErrorDelegate.Equals(handler).ToString())) {
+                        if (sinkHelper.m_ErrorDelegate != null && sinkHelper.m_ErrorDelegate.Equals(handler)) {
                             // Only the first match is removed.
                             m_aEventSinkHelpers.RemoveAt(index);
                             m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
@@ -131,7 +112,7 @@ namespace SolveRel.CodeData.Interop.SELDEZAReceiver {
                     int cnt = m_aEventSinkHelpers.Count;
                     for (int index = 0; index < cnt; index++) {
                         _IReceiverEvents_SinkHelper sinkHelper = (_IReceiverEvents_SinkHelper)m_aEventSinkHelpers[index];
-                        if (sinkHelper.m_FatalErrorDelegate != null && bool.Parse(sinkHelper.m_FatalErrorDelegate.Equals(handler).ToString())) {
+                        if (sinkHelper.m_FatalErrorDelegate != null && sinkHelper.m_FatalErrorDelegate.Equals(handler)) {
                             m_aEventSinkHelpers.RemoveAt(index);
                             m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
                             if (cnt == 1) {
@@ -172,7 +153,7 @@ namespace SolveRel.CodeData.Interop.SELDEZAReceiver {
                     int cnt = m_aEventSinkHelpers.Count;
                     for (int index = 0; index < cnt; index++) {
                         _IReceiverEvents_SinkHelper sinkHelper = (_IReceiverEvents_SinkHelper)m_aEventSinkHelpers[index];
-                        if (sinkHelper.m_StatusUpdateDelegate != null && bool.Parse(sinkHelper.m_StatusUpdateDelegate.Equals(handler).ToString())) {
+                        if (sinkHelper.m_StatusUpdateDelegate != null && sinkHelper.m_StatusUpdateDelegate.Equals(handler)) {
                             m_aEventSinkHelpers.RemoveAt(index);
                             m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
                             if (cnt == 1) {
@@ -213,7 +194,7 @@ namespace SolveRel.CodeData.Interop.SELDEZAReceiver {
                     int cnt = m_aEventSinkHelpers.Count;
                     for (int index = 0; index < cnt; index++) {
                         _IReceiverEvents_SinkHelper sinkHelper = (_IReceiverEvents_SinkHelper)m_aEventSinkHelpers[index];
-                        if (sinkHelper.m_ReceiveCompleteDelegate != null && bool.Parse(sinkHelper.m_ReceiveCompleteDelegate.Equals(handler).ToString())) {
+                        if (sinkHelper.m_ReceiveCompleteDelegate != null && sinkHelper.m_ReceiveCompleteDelegate.Equals(handler)) {
                             m_aEventSinkHelpers.RemoveAt(index);
                             m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
                             if (cnt == 1) {

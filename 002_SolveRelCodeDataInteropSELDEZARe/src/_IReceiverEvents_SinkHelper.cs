@@ -24,30 +24,30 @@ namespace SolveRel.CodeData.Interop.SELDEZAReceiver {
         /// <summary>
         /// Calls from the native side are ignored when this sink was not registered for this event.
         /// </summary>
-        public void Error(int a, int b) {
+        public void Error(int wParam, int lParam) {
             if (m_ErrorDelegate != null) {
-                m_ErrorDelegate(a, b);
+                m_ErrorDelegate(wParam, lParam);
                 return;
             }
         }
 
-        public void FatalError(int a, int b) {
+        public void FatalError(int wParam, int lParam) {
             if (m_FatalErrorDelegate != null) {
-                m_FatalErrorDelegate(a, b);
+                m_FatalErrorDelegate(wParam, lParam);
                 return;
             }
         }
 
-        public void StatusUpdate(int a, int b) {
+        public void StatusUpdate(int wParam, int lParam) {
             if (m_StatusUpdateDelegate != null) {
-                m_StatusUpdateDelegate(a, b);
+                m_StatusUpdateDelegate(wParam, lParam);
                 return;
             }
         }
 
-        public void ReceiveComplete(int a, int b) {
+        public void ReceiveComplete(int wParam, int lParam) {
             if (m_ReceiveCompleteDelegate != null) {
-                m_ReceiveCompleteDelegate(a, b);
+                m_ReceiveCompleteDelegate(wParam, lParam);
                 return;
             }
         }

@@ -20,7 +20,7 @@ namespace TDPConvert
             }
             try
             {
-                new TDPConvertManager().ConvertFile(new i(args[0], args[1]));
+                new TDPConvertManager().ConvertFile(new ConversionCommand(args[0], args[1]));
                 return File.Exists(args[1]) ? 0 : 1;
             }
             catch (Exception ex)
@@ -31,24 +31,24 @@ namespace TDPConvert
         }
     }
 
-    /// <summary>One conversion: its input file (ci) and its output file (af).</summary>
-    internal sealed class i
+    /// <summary>One conversion: its input file and its output file.</summary>
+    internal sealed class ConversionCommand
     {
         private readonly string input;
         private readonly string output;
 
-        public i(string input, string output)
+        public ConversionCommand(string input, string output)
         {
             this.input = input;
             this.output = output;
         }
 
-        public string ci()
+        public string InputFile()
         {
             return input;
         }
 
-        public string af()
+        public string OutputFile()
         {
             return output;
         }

@@ -42,41 +42,40 @@ namespace TDPConvert
 		/// <summary>
 		/// Converts the input file of the specified command to its output file.
 		/// </summary>
-		/// <param name="as">The command holding the input and output files.</param>
-		public void ConvertFile(i @as)
+		/// <param name="command">The command holding the input and output files.</param>
+		public void ConvertFile(ConversionCommand command)
 		{
 			// A null command is ignored rather than reported.
-			if (@as == null)
+			if (command == null)
 			{
 				return;
 			}
 
 			// Extension check uses the lower-cased input path, so the comparisons below match
 			// regardless of the input's letter case.
-			var fileType = VerifyPath.Extension(@as.ci().ToLower(), new[] { j.ap(1103384207), j.ap(1103384219), j.ap(1103384212) }, j.ap(1103383925));
+			var fileType = VerifyPath.Extension(command.InputFile().ToLower(), new[] { j.ap(1103384207), j.ap(1103384219), j.ap(1103384212) }, j.ap(1103383925));
 			if (fileType == j.ap(1103384219))
 			{
-				XmlHelper.WriteToFile(@as.ci().ToXElement(), @as.af());
+				XmlHelper.WriteToFile(command.InputFile().ToXElement(), command.OutputFile());
 				return;
 			}
 
 			if (fileType == j.ap(1103384207))
 			{
-				var audioFileName = Path.ChangeExtension(@as.ci(), j.ap(1103384212));
+				var audioFileName = Path.ChangeExtension(command.InputFile(), j.ap(1103384212));
 				// Without a matching audio file beside the report, the report is copied unchanged,
 				// overwriting any existing output.
 				if (File.Exists(audioFileName))
 				{
-					var outputFileHandle = File.Create(@as.af());
-					using (outputFileHandle)
+					using (var outputFileHandle = File.Create(command.OutputFile()))
 					{
-						XSeriesAudioInjector.InjectAudioIntoJsonFullDisclosureReport(@as.ci(), audioFileName, outputFileHandle);
+						XSeriesAudioInjector.InjectAudioIntoJsonFullDisclosureReport(command.InputFile(), audioFileName, outputFileHandle);
 						outputFileHandle.Close();
 					}
 				}
 				else
 				{
-					File.Copy(@as.ci(), @as.af(), true);
+					File.Copy(command.InputFile(), command.OutputFile(), true);
 				}
 				return;
 			}
@@ -84,8 +83,8 @@ namespace TDPConvert
 			if (fileType == j.ap(1103384212))
 			{
 				var tempFolder = Path.GetDirectoryName(Path.GetFullPath(SafeFileOperations.DefaultTempFolder));
-				var wavFileName = Path.GetFullPath(OggUtils.OggToWav(@as.ci(), tempFolder));
-				var targetFileName = Path.GetFullPath(@as.af());
+				var wavFileName = Path.GetFullPath(OggUtils.OggToWav(command.InputFile(), tempFolder));
+				var targetFileName = Path.GetFullPath(command.OutputFile());
 				// Both paths are full and compared without regard to case, so a WAV already written at
 				// the target is not deleted and moved onto itself.
 				if (!string.Equals(wavFileName, targetFileName, StringComparison.OrdinalIgnoreCase))

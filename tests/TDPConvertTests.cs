@@ -13,7 +13,7 @@ namespace SolveRel.Tests
         private readonly string _folder = StandIns.NewFolder();
 
         /// <summary>TDPConvert.exe in its own output folder, built in the configuration the tests are.</summary>
-        private static readonly string Exe = Path.Combine(StandIns.Root, "003_TDPConvert", "bin",
+        private static readonly string Exe = Path.Combine(StandIns.Root, "TDPConvert", "bin",
             new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory).Parent.Name, "net48", "TDPConvert.exe");
 
         private int Convert(string input, string output)

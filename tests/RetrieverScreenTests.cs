@@ -50,9 +50,9 @@ namespace SolveRel.Tests
         }
 
         [Fact]
-        public void SettingsForm2SavesTheConnection()
+        public void DefibSettingsFormSavesTheConnection()
         {
-            using (var form = new SettingsForm2())
+            using (var form = new DefibSettingsForm())
             {
                 form.Show();
                 Ui.Field<RadioButton>(form, "serialRadioButton").Checked = true;
@@ -146,7 +146,7 @@ namespace SolveRel.Tests
             File.WriteAllLines(file, new[] { "Date=2026-05-01", "Time=09:30:00", "RunNumber=R-1" });
             Environment.SetEnvironmentVariable("BLUETOOTH_DEVICES", "RALBEREN A=00:12:34:56:78:01;RALBEREN B=00:12:34:56:78:02");
             var outside = new List<string>();
-            foreach (Func<Form> screen in new Func<Form>[] { () => new ApplicationForm(), () => new SettingsForm(), () => new SettingsForm2(), () => new NetworkSettingsForm(),
+            foreach (Func<Form> screen in new Func<Form>[] { () => new ApplicationForm(), () => new SettingsForm(), () => new DefibSettingsForm(), () => new NetworkSettingsForm(),
                 () => new CaseEntryForm(new List<string> { file }), () => new WebServiceSelectionForm(), () => new BluetoothDeviceForm(), () => new DeviceSelectionDialog(), () => new FileSelectionDialog(),
                 () => new DistributionListForm(new RALBEREN.CodeData.TwelveLeadClient.TwelveLeadSubmissionClient()) })
             {

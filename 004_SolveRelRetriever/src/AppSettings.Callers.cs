@@ -5,7 +5,7 @@ using RALBEREN.CodeData.Transfer;
 
 /// <summary>
 /// The settings in the forms their callers use: the 12-lead screen's properties, SettingsForm's
-/// X()/UpdateX(), SettingsForm2's GetX/SetX and CaseEntryForm's XTitle()/XRequired(). Where an
+/// X()/UpdateX(), DefibSettingsForm's GetX/SetX and CaseEntryForm's XTitle()/XRequired(). Where an
 /// existing pair of AppSettings.cs stores the same key, the member goes through it; the rest are
 /// stored by the same helpers under keys named after them.
 /// </summary>
@@ -504,15 +504,9 @@ public sealed partial class AppSettings
         SetContactEmail(value);
     }
 
-    /// <summary>The baud rate of a Bluetooth transfer: the device bit rate.</summary>
-    public int acp()
-    {
-        return DeviceBitRate();
-    }
-
     #endregion
 
-    #region SettingsForm2
+    #region DefibSettingsForm
 
     public ConnectAction GetConnectAction()
     {

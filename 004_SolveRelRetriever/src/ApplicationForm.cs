@@ -27,7 +27,7 @@ public sealed class ApplicationForm : Form
         ClientSize = new Size(960, 600);
         var settingsMenu = new ToolStripMenuItem(Resources.MenuSettings);
         settingsMenu.DropDownItems.Add(Resources.MenuGeneralSettings, null, (sender, e) => Open(new SettingsForm()));
-        settingsMenu.DropDownItems.Add(Resources.MenuDefibSettings, null, (sender, e) => Open(new SettingsForm2()));
+        settingsMenu.DropDownItems.Add(Resources.MenuDefibSettings, null, (sender, e) => Open(new DefibSettingsForm()));
         settingsMenu.DropDownItems.Add(Resources.MenuNetworkSettings, null, (sender, e) => EditNetworkSettings());
         var casesMenu = new ToolStripMenuItem(Resources.MenuCases);
         casesMenu.DropDownItems.Add(Resources.MenuRetrieveBluetooth, null, (sender, e) => Run(RetrieveOverBluetooth));

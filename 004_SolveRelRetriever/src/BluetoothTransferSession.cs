@@ -17,7 +17,7 @@ public sealed class BluetoothTransferSession : ErrorNotifier
 	private Bluetooth.BTDEVICE device;
 	private bool canPair;
 	private readonly IBluetoothTransfer transfer;
-	public BluetoothTransferSession(log4net.ILog _logger) : base(_logger)
+	public BluetoothTransferSession(log4net.ILog logger) : base(logger)
 	{
 		this.transfer = new BluetoothTransfer();
 		this.transfer.Progress += new ProgressHandler(OnProgress);
@@ -35,23 +35,22 @@ public sealed class BluetoothTransferSession : ErrorNotifier
 	}
 	public BTRESULT Connect()
 	{
-		BTRESULT bTRESULT;
+		BTRESULT result;
 		try
 		{
 			this.canPair = (BluetoothSDK.Bluetooth.QueryCapability(BTCAPABILITY.BTCAP_SUPPORTS_PAIRING) == BTRESULT.BTE_OK);
 			OnMessage(string.Format(StringLookup.Get(-2115044872), this.canPair.ToString()));
 			// Discovery timeout is 15 when pairing is supported and 20 otherwise.
 			int timeout = this.canPair ? 15 : 20;
-			BluetoothDeviceForm deviceForm = new BluetoothDeviceForm();
-			deviceForm.SetDiscoveryTimeout(timeout);
-			BluetoothDeviceForm form = deviceForm;
+			BluetoothDeviceForm form = new BluetoothDeviceForm();
+			form.SetDiscoveryTimeout(timeout);
 			ErrorNotifier.Log.Debug(StringLookup.Get(-2115044953));
 			// Cancelling the dialog signals completion without showing an error.
 			if (form.ShowDialog() != System.Windows.Forms.DialogResult.OK)
 			{
 				form.Dispose();
 				OnCompleted();
-				bTRESULT = BTRESULT.BTE_NOT_CONNECTED;
+				result = BTRESULT.BTE_NOT_CONNECTED;
 			}
 			else
 			{
@@ -59,26 +58,26 @@ public sealed class BluetoothTransferSession : ErrorNotifier
 				form.Dispose();
 				ErrorNotifier.Log.Debug(string.Format(Resources.SelectedDevice, this.device.Name));
 				OnMessage(string.Format(Resources.SelectedDevice, this.device.Name));
-				bTRESULT = BTRESULT.BTE_OK;
+				result = BTRESULT.BTE_OK;
 				// Without pairing capability the result stays SUCCESS and the port is created
 				// directly.
 				if (this.canPair)
 				{
 					ErrorNotifier.Log.Debug(StringLookup.Get(-2115045043));
-					bTRESULT = BluetoothSDK.Bluetooth.PairDevice(this.device.Address, StringLookup.Get(-2115045092));
-					OnMessage(string.Format(Resources.BluetoothPairDevice, this.device.Name, bTRESULT.ToString()));
-					ErrorNotifier.Log.Debug(string.Format(StringLookup.Get(-2115045116), bTRESULT.ToString()));
+					result = BluetoothSDK.Bluetooth.PairDevice(this.device.Address, StringLookup.Get(-2115045092));
+					OnMessage(string.Format(Resources.BluetoothPairDevice, this.device.Name, result.ToString()));
+					ErrorNotifier.Log.Debug(string.Format(StringLookup.Get(-2115045116), result.ToString()));
 				}
-				if (bTRESULT == BTRESULT.BTE_OK)
+				if (result == BTRESULT.BTE_OK)
 				{
 					// Buffer for the port name returned by CreateSerialPort.
 					StringBuilder stringBuilder = new StringBuilder(6);
 					ErrorNotifier.Log.Debug(StringLookup.Get(-2115045165));
-					bTRESULT = BluetoothSDK.Bluetooth.CreateSerialPort(this.device.Address, stringBuilder);
-					ErrorNotifier.Log.Debug(string.Format(StringLookup.Get(-2115045126), bTRESULT.ToString()));
-					if (bTRESULT == BTRESULT.BTE_OK)
+					result = BluetoothSDK.Bluetooth.CreateSerialPort(this.device.Address, stringBuilder);
+					ErrorNotifier.Log.Debug(string.Format(StringLookup.Get(-2115045126), result.ToString()));
+					if (result == BTRESULT.BTE_OK)
 					{
-						OnMessage(string.Format(Resources.BluetoothCreateSerialPortXYZ, this.device.Name, stringBuilder, bTRESULT.ToString()));
+						OnMessage(string.Format(Resources.BluetoothCreateSerialPortXYZ, this.device.Name, stringBuilder, result.ToString()));
 						string s = stringBuilder.ToString();
 						// Strips the first three characters and parses the rest, e.g. "COM12"
 						// gives 12; a shorter or non-numeric name throws and lands in the catch.
@@ -90,25 +89,24 @@ public sealed class BluetoothTransferSession : ErrorNotifier
 						ErrorNotifier.Log.Debug(StringLookup.Get(-2115045237));
 						// Undoes the pairing since no port could be made.
 						BluetoothSDK.Bluetooth.UnpairDevice(this.device.Address);
-						string message = string.Format(Resources.BluetoothPortCreationError, BluetoothResultMessages.GetResultMessage(bTRESULT));
+						string message = string.Format(Resources.BluetoothPortCreationError, BluetoothResultMessages.GetResultMessage(result));
 						LogError(message);
 					}
 				}
 				else
 				{
-					string message2 = string.Format(Resources.BluetoothPairingError, BluetoothResultMessages.GetResultMessage(bTRESULT));
-					LogError(message2);
+					LogError(string.Format(Resources.BluetoothPairingError, BluetoothResultMessages.GetResultMessage(result)));
 				}
 			}
 		}
 		catch (Exception ex)
 		{
 			ShowError(Resources.BluetoothConnectError, ex);
-			bTRESULT = BTRESULT.BTE_FAIL;
+			result = BTRESULT.BTE_FAIL;
 		}
-		return bTRESULT;
+		return result;
 	}
-	public void CancelRead2()
+	public void CancelRead()
 	{
 		this.transfer.CancelRead();
 	}
@@ -122,7 +120,7 @@ public sealed class BluetoothTransferSession : ErrorNotifier
 				string tempFileName = SafeFileOperations.GetTempFileName();
 				OnMessage(Resources.BluetoothTransferAttempt);
 				this.transfer.Port = this.port;
-				this.transfer.Baud = this.Settings.acp();
+				this.transfer.Baud = this.Settings.DeviceBitRate();
 				this.transfer.Read(tempFileName);
 				OnMessage(Resources.BluetoothTransferSuccess);
 				return tempFileName;
@@ -155,8 +153,7 @@ public sealed class BluetoothTransferSession : ErrorNotifier
 				OnMessage(message);
 				BluetoothSDK.Bluetooth.UnpairDevice(this.device.Address);
 			}
-			string message2 = string.Format(Resources.BluetoothRemovePortForX, this.device.Name);
-			OnMessage(message2);
+			OnMessage(string.Format(Resources.BluetoothRemovePortForX, this.device.Name));
 			BluetoothSDK.Bluetooth.RemoveSerialPort(this.device.Address);
 			this.device = null;
 		}

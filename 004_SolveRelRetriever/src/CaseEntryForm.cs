@@ -354,10 +354,10 @@ public sealed class CaseEntryForm : Form
             MessageBox.Show(RALBEREN.CodeData.Resource.Resources.DataEntrySuccessful, Application.ProductName);
             Close();
         }
-        catch (Exception e2)
+        catch (Exception ex)
         {
-            m_logger.Error(e2.ToString());
-            MessageBox.Show(e2.Message, Application.ProductName);
+            m_logger.Error(ex.ToString());
+            MessageBox.Show(ex.Message, Application.ProductName);
             Close();
         }
     }

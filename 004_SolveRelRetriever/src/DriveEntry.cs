@@ -40,8 +40,7 @@ public sealed class DriveEntry
 		{
 			return this.driveName;
 		}
-		int num = this.GetDriveType();
-		if (num != 2)
+		if (this.GetDriveType() != 2)
 		{
 			return string.Empty;
 		}

@@ -2,6 +2,7 @@ using System;
 using log4net;
 using System.Windows.Forms;
 using RALBEREN.CodeData.Resource;
+using RALBEREN.CodeData.Transfer;
 
 /// <summary>
 /// Base for retrieval sessions: relays status text, completion and progress to listeners, and
@@ -14,9 +15,9 @@ public class ErrorNotifier
 	/// </summary>
 	protected static ILog Log;
 	protected AppSettings Settings;
-	private DisconnectHandler messageHandler;
-	private CaptureFailedHandler completedHandler;
-	private ProgressHandler2 progressHandler;
+	private MessageHandler messageHandler;
+	private CompletedHandler completedHandler;
+	private ProgressHandler progressHandler;
 	public ErrorNotifier(ILog log)
 	{
 		Log = log;
@@ -26,15 +27,15 @@ public class ErrorNotifier
 	/// Lock-free add: retries the combine until no other thread has swapped the delegate in
 	/// between, so concurrent adds are not lost.
 	/// </summary>
-	public void AddMessageListener(DisconnectHandler handler)
+	public void AddMessageListener(MessageHandler handler)
 	{
-		DisconnectHandler current = this.messageHandler;
-		DisconnectHandler previous;
+		MessageHandler current = this.messageHandler;
+		MessageHandler previous;
 		do
 		{
 			previous = current;
-			DisconnectHandler value = (DisconnectHandler)System.Delegate.Combine(previous, handler);
-			current = System.Threading.Interlocked.CompareExchange<DisconnectHandler>(ref this.messageHandler, value, previous);
+			MessageHandler value = (MessageHandler)System.Delegate.Combine(previous, handler);
+			current = System.Threading.Interlocked.CompareExchange<MessageHandler>(ref this.messageHandler, value, previous);
 		}
 		while (current != previous);
 	}
@@ -42,63 +43,63 @@ public class ErrorNotifier
 	/// Same compare-and-swap loop as the add; removing a handler that was never added leaves the
 	/// list unchanged.
 	/// </summary>
-	public void RemoveMessageListener(DisconnectHandler handler)
+	public void RemoveMessageListener(MessageHandler handler)
 	{
-		DisconnectHandler current = this.messageHandler;
-		DisconnectHandler previous;
+		MessageHandler current = this.messageHandler;
+		MessageHandler previous;
 		do
 		{
 			previous = current;
-			DisconnectHandler value = (DisconnectHandler)System.Delegate.Remove(previous, handler);
-			current = System.Threading.Interlocked.CompareExchange<DisconnectHandler>(ref this.messageHandler, value, previous);
+			MessageHandler value = (MessageHandler)System.Delegate.Remove(previous, handler);
+			current = System.Threading.Interlocked.CompareExchange<MessageHandler>(ref this.messageHandler, value, previous);
 		}
 		while (current != previous);
 	}
-	public void AddCompletedListener(CaptureFailedHandler handler)
+	public void AddCompletedListener(CompletedHandler handler)
 	{
-		CaptureFailedHandler current = this.completedHandler;
-		CaptureFailedHandler previous;
+		CompletedHandler current = this.completedHandler;
+		CompletedHandler previous;
 		do
 		{
 			previous = current;
-			CaptureFailedHandler value = (CaptureFailedHandler)System.Delegate.Combine(previous, handler);
-			current = System.Threading.Interlocked.CompareExchange<CaptureFailedHandler>(ref this.completedHandler, value, previous);
+			CompletedHandler value = (CompletedHandler)System.Delegate.Combine(previous, handler);
+			current = System.Threading.Interlocked.CompareExchange<CompletedHandler>(ref this.completedHandler, value, previous);
 		}
 		while (current != previous);
 	}
-	public void RemoveCompletedListener(CaptureFailedHandler handler)
+	public void RemoveCompletedListener(CompletedHandler handler)
 	{
-		CaptureFailedHandler current = this.completedHandler;
-		CaptureFailedHandler previous;
+		CompletedHandler current = this.completedHandler;
+		CompletedHandler previous;
 		do
 		{
 			previous = current;
-			CaptureFailedHandler value = (CaptureFailedHandler)System.Delegate.Remove(previous, handler);
-			current = System.Threading.Interlocked.CompareExchange<CaptureFailedHandler>(ref this.completedHandler, value, previous);
+			CompletedHandler value = (CompletedHandler)System.Delegate.Remove(previous, handler);
+			current = System.Threading.Interlocked.CompareExchange<CompletedHandler>(ref this.completedHandler, value, previous);
 		}
 		while (current != previous);
 	}
-	public void AddProgressListener(ProgressHandler2 handler)
+	public void AddProgressListener(ProgressHandler handler)
 	{
-		ProgressHandler2 current = this.progressHandler;
-		ProgressHandler2 previous;
+		ProgressHandler current = this.progressHandler;
+		ProgressHandler previous;
 		do
 		{
 			previous = current;
-			ProgressHandler2 value = (ProgressHandler2)System.Delegate.Combine(previous, handler);
-			current = System.Threading.Interlocked.CompareExchange<ProgressHandler2>(ref this.progressHandler, value, previous);
+			ProgressHandler value = (ProgressHandler)System.Delegate.Combine(previous, handler);
+			current = System.Threading.Interlocked.CompareExchange<ProgressHandler>(ref this.progressHandler, value, previous);
 		}
 		while (current != previous);
 	}
-	public void RemoveProgressListener(ProgressHandler2 handler)
+	public void RemoveProgressListener(ProgressHandler handler)
 	{
-		ProgressHandler2 current = this.progressHandler;
-		ProgressHandler2 previous;
+		ProgressHandler current = this.progressHandler;
+		ProgressHandler previous;
 		do
 		{
 			previous = current;
-			ProgressHandler2 value = (ProgressHandler2)System.Delegate.Remove(previous, handler);
-			current = System.Threading.Interlocked.CompareExchange<ProgressHandler2>(ref this.progressHandler, value, previous);
+			ProgressHandler value = (ProgressHandler)System.Delegate.Remove(previous, handler);
+			current = System.Threading.Interlocked.CompareExchange<ProgressHandler>(ref this.progressHandler, value, previous);
 		}
 		while (current != previous);
 	}

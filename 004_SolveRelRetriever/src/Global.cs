@@ -1,16 +1,13 @@
 using System.Windows.Forms;
 
 /// <summary>A status message, for the message listeners of ErrorNotifier.</summary>
-public delegate void DisconnectHandler(string message);
+public delegate void MessageHandler(string message);
 
-/// <summary>A transfer ended on an error; the argument is the notifier that raised it.</summary>
-public delegate void CaptureFailedHandler(object sender);
-
-/// <summary>Progress 0 to 100, for the progress listeners of ErrorNotifier.</summary>
-public delegate void ProgressHandler2(int progress);
+/// <summary>A session has ended, cancelled or on an error; the argument is the notifier that raised it.</summary>
+public delegate void CompletedHandler(object sender);
 
 /// <summary>A new file has arrived at filePath.</summary>
-public delegate void TransferErrorHandler(string filePath);
+public delegate void FileHandler(string filePath);
 
 /// <summary>A download has ended.</summary>
 public delegate void CompletionHandler();

@@ -2,7 +2,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using RALBEREN.CodeData.Resource;
 
-/// <summary>Explains the defibrillator connection settings (SettingsForm2).</summary>
+/// <summary>Explains the defibrillator connection settings (DefibSettingsForm).</summary>
 public sealed class HelpForm : SimpleDialog
 {
     public HelpForm() : base("Help", new Size(420, 300))

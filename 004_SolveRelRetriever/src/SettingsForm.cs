@@ -1276,14 +1276,11 @@ public sealed class SettingsForm : Form
 	/// </summary>
 	private void EnableCryptoPassword()
 	{
-		Label tl1 = cryptoPasswordLabel;
-		TextBox tb1 = cryptoPasswordTextBox;
-
 		bool isEnabled = this.requireCryptoPasswordCheckBox.Checked;
 
 		confirmCryptoPasswordLabel.Enabled = confirmCryptoPasswordTextBox.Enabled = isEnabled;
-		tb1.Enabled = isEnabled;
-		tl1.Enabled = isEnabled;
+		cryptoPasswordTextBox.Enabled = isEnabled;
+		cryptoPasswordLabel.Enabled = isEnabled;
 	}
 
 	// event handlers

@@ -623,15 +623,15 @@ namespace RALBEREN.CodeData.SolveRelRetriever
             m_userPreference = new AppSettings();
 
             m_bluetoothTransferSession = new BluetoothTransferSession(m_log);
-            m_bluetoothTransferSession.AddProgressListener(new ProgressHandler2(SetProgress));
-            m_bluetoothTransferSession.AddMessageListener(new DisconnectHandler(SetStatusMessage));
-            m_bluetoothTransferSession.AddCompletedListener(new CaptureFailedHandler(state => m_bCancelSubmission = true));
+            m_bluetoothTransferSession.AddProgressListener(new ProgressHandler(SetProgress));
+            m_bluetoothTransferSession.AddMessageListener(new MessageHandler(SetStatusMessage));
+            m_bluetoothTransferSession.AddCompletedListener(new CompletedHandler(state => m_bCancelSubmission = true));
 
             m_twelveLeadDownloader = new TwelveLeadDownloader(m_log);
-            m_twelveLeadDownloader.AddProgressListener(new ProgressHandler2(SetProgress));
-            m_twelveLeadDownloader.AddMessageListener(new DisconnectHandler(SetStatusMessage));
-            m_twelveLeadDownloader.AddCompletedListener(new CaptureFailedHandler(state => m_bCancelSubmission = true));
-            m_twelveLeadDownloader.AddFileListener(new TransferErrorHandler(OnNewFile));
+            m_twelveLeadDownloader.AddProgressListener(new ProgressHandler(SetProgress));
+            m_twelveLeadDownloader.AddMessageListener(new MessageHandler(SetStatusMessage));
+            m_twelveLeadDownloader.AddCompletedListener(new CompletedHandler(state => m_bCancelSubmission = true));
+            m_twelveLeadDownloader.AddFileListener(new FileHandler(OnNewFile));
             m_twelveLeadDownloader.AddCompletionListener(new CompletionHandler(OnDownloadCompleted));
 
             m_chkRelayOnOff.Checked = m_userPreference.AutoRelay;

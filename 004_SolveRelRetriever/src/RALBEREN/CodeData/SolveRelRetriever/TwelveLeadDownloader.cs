@@ -19,7 +19,7 @@ namespace RALBEREN.CodeData.SolveRelRetriever
         private const int FILE_SETTLE_CHECKS = 50;
         private const int FILE_SETTLE_MILLISECONDS = 200;
 
-        private TransferErrorHandler fileHandler;
+        private FileHandler fileHandler;
         private CompletionHandler completionHandler;
         private SynchronizationContext context;
         private ManagedReceiver receiver;
@@ -29,7 +29,7 @@ namespace RALBEREN.CodeData.SolveRelRetriever
         {
         }
 
-        public void AddFileListener(TransferErrorHandler handler)
+        public void AddFileListener(FileHandler handler)
         {
             fileHandler += handler;
         }

@@ -10,7 +10,7 @@ using log4net;
 using RALBEREN.CodeData.Parser;
 using RALBEREN.CodeData.Resource;
 
-public sealed class SettingsForm2 : Form
+public sealed class DefibSettingsForm : Form
 {
 	private readonly ILog log;
 	private AppSettings settings;
@@ -48,7 +48,7 @@ public sealed class SettingsForm2 : Form
 	private TextBox ipAddressTextBox;
 	private TableLayoutPanel infraredLayoutPanel;
 	private TableLayoutPanel serialLayoutPanel;
-	public SettingsForm2()
+	public DefibSettingsForm()
 	{
 		this.InitializeComponent();
 		this.log = LogManager.GetLogger(typeof(SettingsForm));
@@ -132,14 +132,14 @@ public sealed class SettingsForm2 : Form
 			break;
 		}
 	}
-	private void SettingsForm2_Load(object sender, EventArgs e)
+	private void DefibSettingsForm_Load(object sender, EventArgs e)
 	{
 		// Settings are created on load, not in the constructor, so every handler that reads them
 		// relies on Load having run first.
 		this.settings = new AppSettings();
-		string[] infraredSpeeds = SettingsForm2.GetInfraredSpeedItems();
-		string[] serialPorts = SettingsForm2.GetSerialPortItems();
-		string[] serialSpeeds = SettingsForm2.GetSerialSpeedItems();
+		string[] infraredSpeeds = DefibSettingsForm.GetInfraredSpeedItems();
+		string[] serialPorts = DefibSettingsForm.GetSerialPortItems();
+		string[] serialSpeeds = DefibSettingsForm.GetSerialSpeedItems();
 		this.passwordCheckBox.Checked = this.settings.GetPasswordEnabled();
 		// Both boxes get the stored password so an unchanged password passes the match check on
 		// Apply.
@@ -289,7 +289,7 @@ public sealed class SettingsForm2 : Form
 	/// </summary>
 	private static string[] GetSerialPortItems()
 	{
-		ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(SettingsForm2));
+		ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(DefibSettingsForm));
 		return new string[]
 		{
 			componentResourceManager.GetString("ConnectionSpeedComboBox.Items"),
@@ -339,7 +339,7 @@ public sealed class SettingsForm2 : Form
 	/// </summary>
 	private static string[] GetSerialSpeedItems()
 	{
-		ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(SettingsForm2));
+		ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(DefibSettingsForm));
 		return new string[]
 		{
 			componentResourceManager.GetString("DataBitsComboBox.Items"),
@@ -354,7 +354,7 @@ public sealed class SettingsForm2 : Form
 	/// </summary>
 	private static string[] GetInfraredSpeedItems()
 	{
-		ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(SettingsForm2));
+		ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(DefibSettingsForm));
 		return new string[]
 		{
 			componentResourceManager.GetString("PortNameComboBox.Items"),
@@ -379,7 +379,7 @@ public sealed class SettingsForm2 : Form
 	private void InitializeComponent()
 	{
 		this.components = new Container();
-		ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(SettingsForm2));
+		ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(DefibSettingsForm));
 		this.helpButton = new Button();
 		this.cancelButton = new Button();
 		this.applyButton = new Button();
@@ -713,7 +713,7 @@ public sealed class SettingsForm2 : Form
 		this.FormBorderStyle = FormBorderStyle.FixedDialog;
 		base.MaximizeBox = false;
 		base.Name = "ConfigSettingsDialog";
-		base.Load += new EventHandler(this.SettingsForm2_Load);
+		base.Load += new EventHandler(this.DefibSettingsForm_Load);
 		((ISupportInitialize)this.errorProvider).EndInit();
 		this.mainLayoutPanel.ResumeLayout(false);
 		this.mainLayoutPanel.PerformLayout();

@@ -9,10 +9,8 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using RALBEREN.CodeData.Defibrillator.Communications.Transfer.Entities;
-using RALBEREN.CodeData.Defibrillator.Communications.Transfer.Exceptions;
 using RALBEREN.CodeData.Defibrillator.Communications.Transfer.Helpers;
 using RALBEREN.CodeData.Defibrillator.Communications.Transfer.Interfaces;
-using UriBuilder = System.UriBuilder;
 
 namespace RALBEREN.CodeData.Defibrillator.Communications.Transfer.Clients
 {
@@ -110,14 +108,14 @@ namespace RALBEREN.CodeData.Defibrillator.Communications.Transfer.Clients
         /// <returns>   A List of cases.  </returns>
         private List<XCaseCatalogItem> ParseCaseCatalog(string stringContent)
         {
-            var o = JObject.Parse(stringContent);
-            var items = o[Resources.collection];
+            var catalog = JObject.Parse(stringContent);
+            var collection = catalog[Resources.collection];
 
             var cases = new List<XCaseCatalogItem>();
-            var idProp = items?[Resources.items];
-            if (idProp != null)
+            var items = collection?[Resources.items];
+            if (items != null)
             {
-                var itemsStr = idProp.ToString();
+                var itemsStr = items.ToString();
 
                 cases = JsonConvert.DeserializeObject<List<XCaseCatalogItem>>(itemsStr, new MultipleFormatIsoDateTimeConverter { DateTimeFormats = new List<string> { "yyyy-MM-ddTHH:mm:ss.fffZ", "yyyy-MM-ddTHH:mm:sszzzz" } });
             }

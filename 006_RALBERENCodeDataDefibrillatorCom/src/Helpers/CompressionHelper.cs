@@ -34,8 +34,8 @@ namespace RALBEREN.CodeData.Defibrillator.Communications.Transfer.Helpers
         public static MemoryStream CompressStream(Stream stream)
         {
             MemoryStream memoryStream = new MemoryStream();
-            memoryStream.WriteByte((byte) 0);
-            memoryStream.WriteByte((byte)0);
+            memoryStream.WriteByte(0);
+            memoryStream.WriteByte(0);
 
             // Disposing the DeflateStream flushes the final block, so the memory stream is only
             // complete after this block; it is left open for the caller.

@@ -19,7 +19,7 @@ import xml.etree.ElementTree as ET
 from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
 from urllib.parse import urlsplit
 
-RESX = os.path.join(os.path.dirname(os.path.abspath(__file__)), '..', '006_RALBERENCodeDataDefibrillatorCom',
+RESX = os.path.join(os.path.dirname(os.path.abspath(__file__)), '..', 'RALBEREN.CodeData.Defibrillator.Communications.Transfer',
                     'src', 'Clients', 'Resources.resx')
 R = {d.get('name'): d.findtext('value') for d in ET.parse(RESX).getroot().iter('data')}
 

@@ -856,7 +856,7 @@ namespace SolveRel.MSCS.Shared.Configuration
         {
             // A document with no root, or a root with no children, counts as empty. Only then is
             // the file removed.
-            if (xDoc.DocumentElement == null || xDoc.DocumentElement.HasChildNodes == false)
+            if (xDoc.DocumentElement == null || !xDoc.DocumentElement.HasChildNodes)
             {
                 string[] sections = ConfigurationXMLHelper.SplitSectionPath(sectionPath);
                 if (sections.Length == 0)
@@ -1019,7 +1019,7 @@ namespace SolveRel.MSCS.Shared.Configuration
                     // read, because the merge below rewrites the settings file and then deletes
                     // the template. The replace acts on every ".xml" in the path, not just the
                     // extension.
-                    if (File.Exists(fileName.Replace(".xml", ".tpl")))
+                    if (File.Exists(fileName.Replace(".xml", Constants.TemplateExtension)))
                     {
                         fileAccessType = ConfigurationFileAccessType.Write;
                     }
@@ -1094,7 +1094,7 @@ namespace SolveRel.MSCS.Shared.Configuration
             // BEFORE RETURNING THE CONFIG FILE MERGE ANY TEMPLATE FILES IF THEY EXIST
             try
             {
-                ConfigurationXMLHelper.MergeTemplate(fileStream, fileName.Replace(".xml", ".tpl"));
+                ConfigurationXMLHelper.MergeTemplate(fileStream, fileName.Replace(".xml", Constants.TemplateExtension));
             }
             catch
             {
@@ -1246,11 +1246,11 @@ namespace SolveRel.MSCS.Shared.Configuration
         /// </summary>
         private static string AdjustSectionPathForXML(ConfigurationFileType configFileType, string sectionPath)
         {
-            if (configFileType == ConfigurationFileType.SubFolder && sectionPath.Contains("/") == true)
+            if (configFileType == ConfigurationFileType.SubFolder && sectionPath.Contains(Constants.SectionPathDelimiter))
             {
                 string[] sections = ConfigurationXMLHelper.SplitSectionPath(sectionPath);
                 // Only the leading "first/" is removed; a later segment with the same name stays.
-                return sectionPath.Remove(sectionPath.IndexOf(sections[0] + "/", StringComparison.Ordinal), sections[0].Length + 1);
+                return sectionPath.Remove(sectionPath.IndexOf(sections[0] + Constants.SectionPathDelimiter, StringComparison.Ordinal), sections[0].Length + 1);
             }
             return sectionPath;
         }

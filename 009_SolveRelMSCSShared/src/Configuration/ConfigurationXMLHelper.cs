@@ -115,7 +115,7 @@ namespace SolveRel.MSCS.Shared.Configuration
 		{
 			// Empty pieces are dropped, so "/a//b/" splits to [a, b] and "" splits to an empty
 			// array. A null path throws.
-			return sectionPath.Split("/".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+			return sectionPath.Split(Constants.SectionPathDelimiter.ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
 			
 		}
 
@@ -349,7 +349,7 @@ namespace SolveRel.MSCS.Shared.Configuration
 				parentNode.RemoveChild(node);
 				// When the value was the last child of its section, the section and any ancestors
 				// left empty are pruned as well.
-				if(parentNode.HasChildNodes == false)
+				if(!parentNode.HasChildNodes)
 				{
 					DeleteSection(xdoc, sectionPath);
 				}
@@ -384,7 +384,7 @@ namespace SolveRel.MSCS.Shared.Configuration
 			parentNode.RemoveChild(node);
 			// OK, we now have removed the child node, we need to start removing nodes
 			// but only if they don't have any more child nodes
-			while (parentNode != xDoc.DocumentElement && parentNode.HasChildNodes == false)
+			while (parentNode != xDoc.DocumentElement && !parentNode.HasChildNodes)
 			{
 				XmlNode removeParent = parentNode.ParentNode;
 				removeParent.RemoveChild(parentNode);

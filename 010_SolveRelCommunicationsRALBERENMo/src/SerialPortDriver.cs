@@ -761,20 +761,20 @@ namespace SolveRel.Communications.RALBERENModem
         /// <datemodified>9-6-2011</datemodified>
         public static string[] EnumeratePorts()
         {
-            string[] s = SerialPort.GetPortNames();
-            List<string> l = new List<string>();
+            string[] portNames = SerialPort.GetPortNames();
+            List<string> asciiNames = new List<string>();
 
-            foreach (string r in s)
+            foreach (string portName in portNames)
             {
                 // Encoding to ASCII and back turns each non-ASCII character into '?'. Those names
                 // are then skipped, so only pure-ASCII port names are returned.
-                string e = Encoding.ASCII.GetString(Encoding.ASCII.GetBytes(r));
+                string asciiName = Encoding.ASCII.GetString(Encoding.ASCII.GetBytes(portName));
                 // skip names with characters that are not ASCII
-                if (!e.Contains("?"))
-                    l.Add(e);
+                if (!asciiName.Contains("?"))
+                    asciiNames.Add(asciiName);
             }
 
-            return l.ToArray();
+            return asciiNames.ToArray();
         }
 
 

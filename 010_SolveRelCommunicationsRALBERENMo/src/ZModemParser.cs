@@ -1431,10 +1431,10 @@ namespace SolveRel.Communications.RALBERENModem
 			// The layout is 4 preamble bytes, 10 digits for Type and P0..P3, 4 CRC digits, and CR
 			// LF XON, which totals 21 bytes.
 			byte[] ret_val = new byte[21];
-			ret_val[0] = 0x2A;	// ZPAD;
-			ret_val[1] = 0x2A;	// ZPAD;
-			ret_val[2] = 0x18;	// ZDLE;
-			ret_val[3] = 0x42;	// ZHEX;
+			ret_val[0] = (byte)Constants.ZPAD;
+			ret_val[1] = (byte)Constants.ZPAD;
+			ret_val[2] = (byte)Constants.ZDLE;
+			ret_val[3] = (byte)Constants.ZHEX;
 
 			// Convert the type and P-field bytes into HEX strings and plug them in...
 			byte [] encode_buffer = ByteToASCII((byte)type);
